@@ -27,6 +27,16 @@ public class ActPackage : MonoBehaviour
         // returns false.
         return !(this.adenable != "adon");
     }
+    public void Display()
+    {
+        // Counterpart of Close: shows the frame (and the web view when set) and records it as seen.
+        this.frame.SetActive(true);
+        if (this.actwebview != null)
+        {
+            this.actwebview.visible = true;
+        }
+        this.view_stat = true;
+    }
     public void Close()
     {
         AudioController.Play("按键\r");

@@ -134,6 +134,10 @@ public class NGUIManager : Singleton<NGUIManager>
         toolB.TextDisp(TextNo, FaceNo1, FaceNo2, DispWicht);
         UpCollider.SetActive(true);
     }
+    public enum AJUST_DIRECTION { Left, Right }
+    public void TextDisp(int TextNo, int CharaNo, int FaceNo) { TextDisp(TextNo, CharaNo, FaceNo.ToString()); }
+    public void TextDisp(int TextNo, int FaceNo1, int FaceNo2, AJUST_DIRECTION DispWicht) { TextDisp(TextNo, FaceNo1.ToString(), FaceNo2.ToString(), DispWicht.ToString()); }
+    public void TextDisp(int TextNo, TextManager.TYPE_LABEL Type, string FaceNo) { TextDisp(TextNo, (int)Type, FaceNo); }
     public void TextUnDisp()
     {
         AudioController.Play("按键\r");           

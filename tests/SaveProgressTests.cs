@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Tests {
+	// Clearing a stage: SavetoSaver.StageSave records progress in PlayerPrefs, which outlasts the run.
+	public class SaveProgressTests : IDisposable {
+		readonly string dataPath = Path.Combine(Path.GetTempPath(), "save-progress-" + Guid.NewGuid().ToString("N"));
+
+		public SaveProgressTests() {
+			// The clear log StageSave posts goes to the loopback server, not out; only PlayerPrefs is checked.
+			GameServer.LocalServer.Start();
+			Engine.DataPath = dataPath;
+			Engine.Reset();
+		}
+
+		public void Dispose() {
+			Engine.Reset();
+			if(Directory.Exists(dataPath))
+				Directory.Delete(dataPath, true);
+		}
+
+		// Loads a stage scene holding a SavetoSaver and runs one frame, so its Start reads the stage number.
+		static SavetoSaver LoadStage(string scene) {
+			SavetoSaver saver = null;
+			Engine.RegisterScene(scene, () => saver = new GameObject("SavetoSaver").AddComponent<SavetoSaver>());
+			Engine.LoadScene(scene);
+			Engine.Frame();
+			return saver;
+		}
+
+		[Fact]
+		public void StageSaveRecordsTheClearedStageForTheNextRun() {
+			LoadStage("st3").StageSave();
+
+			Assert.Equal(3, PlayerPrefs.GetInt("ClearStageNo"));
+			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_3"));
+			Assert.Equal("", PlayerPrefs.GetString("ClearStage_4"));
+
+			Engine.Reset();	// PlayerPrefs read back from the file, as on the next launch
+			Assert.Equal(3, PlayerPrefs.GetInt("ClearStageNo"));
+			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_3"));
+		}
+
+		[Fact]
+		public void ReplayingAnEarlierStageKeepsTheHighestClear() {
+			LoadStage("st5").StageSave();
+			LoadStage("st2").StageSave();
+
+			Assert.Equal(5, PlayerPrefs.GetInt("ClearStageNo"));
+			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_5"));
+			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_2"));
+		}
+	}
+}
