@@ -11,7 +11,8 @@ using System.Threading.Tasks;
 namespace GameServer {
 	/// <summary>
 	/// Plays every host the game names. A request for http://HOST/PATH (query ignored) is answered from
-	/// DataFolder/HOST/PATH; a POST with no such file gets "OK"; a GET with no such file gets 404.
+	/// DataFolder/HOST/PATH; a POST with no such file gets "OK"; a GET with no such file gets 404;
+	/// every request gets 503 while DataFolder does not exist.
 	/// </summary>
 	public static class LocalServer {
 		static TcpListener listener;
@@ -87,13 +88,15 @@ namespace GameServer {
 					string file = Path.Combine(DataFolder, uri.Host, Uri.UnescapeDataString(uri.AbsolutePath).TrimStart('/'));
 					bool found = File.Exists(file);
 					string said = method + " " + uri.OriginalString + (body.Length > 0 ? " " + body : "");
-					Console.WriteLine("[Server] " + said + (found || method == "POST" ? "" : " -> 404"));
+					// A data folder that does not exist is a server that is down.
+					string status = !Directory.Exists(DataFolder) ? "503 Service Unavailable" : found || method == "POST" ? "200 OK" : "404 Not Found";
+					Console.WriteLine("[Server] " + said + (status == "200 OK" ? "" : " -> " + status.Substring(0, 3)));
 					if(method == "POST")
 						lock(Received)
 							Received.Add(said);
 
-					byte[] content = found ? File.ReadAllBytes(file) : Encoding.UTF8.GetBytes(method == "POST" ? "OK" : "Not Found");
-					string head = "HTTP/1.1 " + (found || method == "POST" ? "200 OK" : "404 Not Found") + "\r\n"
+					byte[] content = found ? File.ReadAllBytes(file) : Encoding.UTF8.GetBytes(status == "200 OK" ? "OK" : status.Substring(4));
+					string head = "HTTP/1.1 " + status + "\r\n"
 						+ "Content-Type: text/plain; charset=utf-8\r\nContent-Length: " + content.Length + "\r\nConnection: close\r\n\r\n";
 					stream.Write(Encoding.ASCII.GetBytes(head));
 					stream.Write(content);

@@ -62,6 +62,7 @@ namespace UnityEngine {
 		public static void Frame() {
 			frame++;
 			Input.NextFrame();
+			WWW.Settle();
 			AwakePass();
 			foreach (var go in objects.ToArray())
 				foreach (var c in go.components.ToArray())

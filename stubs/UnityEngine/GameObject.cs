@@ -70,7 +70,8 @@ namespace UnityEngine {
 				var m = c is MonoBehaviour ? Engine.Method(c.GetType(), methodName, value != null) : null;
 				if (m == null) continue;
 				received = true;
-				Engine.Invoke(c, m, value);
+				// A method returning IEnumerator runs as a coroutine, as in Unity.
+				if (Engine.Invoke(c, m, value) is System.Collections.IEnumerator e) ((MonoBehaviour)c).StartCoroutine(e);
 			}
 			if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}

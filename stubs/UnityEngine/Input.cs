@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Input: one mouse button set by the player through Engine.SetMouse; no touches (Unity is not on this machine).
+// Stand-in for UnityEngine's Input: one mouse button set by the player through Engine.SetMouse, which is also the one finger touching (Unity is not on this machine).
 namespace UnityEngine {
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
@@ -21,8 +21,10 @@ namespace UnityEngine {
 		public static bool GetMouseButton(int button) => button == 0 && held;
 		public static bool GetMouseButtonUp(int button) => button == 0 && !held && wasHeld;
 
-		public static Touch[] touches => new Touch[0];
-		public static int touchCount => 0;
+		// The finger is the mouse button: one touch while it is held and on the frame it is let go.
+		public static Touch[] touches => !held && !wasHeld ? new Touch[0]
+			: new[] { new Touch { position = mousePosition, phase = !wasHeld ? TouchPhase.Began : held ? TouchPhase.Stationary : TouchPhase.Ended } };
+		public static int touchCount => touches.Length;
 		public static Touch GetTouch(int index) => touches[index];
 	}
 }

@@ -96,8 +96,18 @@ namespace UnityEngine {
 	public class ScriptableObject : Object {
 		public static T CreateInstance<T>() where T : ScriptableObject {
 			var o = (T)Activator.CreateInstance(typeof(T), true);
+			Fill(o);
 			Engine.Call(o, "OnEnable");
 			return o;
+		}
+
+		// As Unity's serializer: a serialized field of a [Serializable] class is never null.
+		static void Fill(object o) {
+			foreach (var f in o.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && f.FieldType.IsClass && f.FieldType.IsDefined(typeof(SerializableAttribute), false) && f.FieldType != typeof(string) && !f.FieldType.IsGenericType) {
+					f.SetValue(o, f.GetValue(o) ?? Activator.CreateInstance(f.FieldType, true));
+					Fill(f.GetValue(o));
+				}
 		}
 	}
 

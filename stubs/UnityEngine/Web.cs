@@ -22,12 +22,21 @@ namespace UnityEngine {
 		readonly CancellationTokenSource cancel = new CancellationTokenSource();
 		readonly Task task;
 		string body = "", failure;
+		// Requests still under way; each frame waits for them, so a request ends within the frame after it was made.
+		static readonly List<Task> pending = new List<Task>();
 
 		public WWW(string url) : this(url, (WWWForm)null) {}
 		public WWW(string url, WWWForm form){
 			HttpRequestMessage request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, url);
 			if (form != null) request.Content = new StringContent(form.Body, Encoding.UTF8, "application/x-www-form-urlencoded");
 			task = Send(request);
+			lock (pending) pending.Add(task);
+		}
+
+		internal static void Settle(){
+			Task[] tasks;
+			lock (pending) { tasks = pending.ToArray(); pending.Clear(); }
+			Task.WaitAll(tasks, 10000);
 		}
 
 		async Task Send(HttpRequestMessage request){

@@ -1,0 +1,49 @@
+// Plays a scene through the player's builders and commands, in a fresh data folder. A test fails when the game logs an error.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using GameServer;
+using ScenePlayer;
+using UnityEngine;
+using Xunit;
+
+namespace Tests {
+	public class GameRun {
+		// Every line the game logged since the run started.
+		public static readonly List<string> Log = new List<string>();
+		static GameRun(){ Engine.Logged += (type, message) => Log.Add(message); }
+
+		// With frame, the scene is the stage frame alone (GM_Base, no stage of its own) plus what frame adds.
+		public GameRun(string scene, Action<StageFrame> frame = null){
+			Engine.DataPath = Directory.CreateTempSubdirectory("game-run").FullName;
+			Engine.Reset();
+			Log.Clear();
+			LocalServer.Start();
+			lock(LocalServer.Received) LocalServer.Received.Clear();
+			Scenes.RegisterAll();
+			if(frame != null) Scenes.Register(scene, () => frame(StageFrame.Create<GM_Base>()));
+			Engine.LoadScene(scene);
+			Engine.Run(0.1f);	// as the player starts
+		}
+
+		public static GameRun Frame(Action<StageFrame> add = null) => new GameRun("st1", add ?? (f => {}));
+
+		// Runs the commands; returns what the last one printed.
+		public string Do(params string[] commands){
+			string said = "";
+			foreach(string command in commands){
+				said = Commands.Run(command);
+				Assert.Empty(Engine.Errors);
+			}
+			return said;
+		}
+
+		public string Look => Do("look");
+
+		// The loopback server got a post to this path (HTTP runs in real time).
+		public static bool Posted(string path) =>
+			SpinWait.SpinUntil(() => { lock(LocalServer.Received) return LocalServer.Received.Any(r => r.Contains(path)); }, 5000);
+	}
+}
