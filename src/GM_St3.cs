@@ -85,7 +85,7 @@ public class GM_St3 : GM_Base
 		}
 		if(OldTextNo == 31)
 		{
-			toolB.LeftBtn.SetActive(false);
+			toolB.GoBtn1.SetActive(false);
 			toolB.GoBtn3.SetActive(false);
 			toolB.GoBtn11.SetActive(false);
 			StartCoroutine(ClearFead());
@@ -306,10 +306,10 @@ public class GM_St3 : GM_Base
 	}
 	private IEnumerator BigGhostAnime()
 	{
+		yield return new WaitForSeconds(2.0f);
 		float starttime = Time.timeSinceLevelLoad;
 		float diff = Time.timeSinceLevelLoad - starttime;
 		float interval = 1.0f;	// フィアドに掛かる時間(秒)を指定.
-		yield return new WaitForSeconds(2.0f);
 		while(diff <= interval){
 			diff = Time.timeSinceLevelLoad - starttime;
 			float alpha = Mathf.Lerp (0.7f, 0f,diff/interval);

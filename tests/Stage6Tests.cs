@@ -1,0 +1,71 @@
+// Stage 6 from the player (`dotnet run --project player st6`): ToMirror below, then Clear (or GameOver), in shorthand:
+// "close N" is N times `wait 0.6` then `press "UI Root" TextUnDisp`; "arrow X" is `press "UI Root" StageArrow X` then
+// `wait 0.6`; "box N" is `press "UI Root" UseItem ItemBoxN`; the rest are the player's own commands.
+// Scene data: glue in room 8, fragments 1-4 in 9, 10, 7 (the gymnasium, behind the key door in 6) and 3, the mirror in 4.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests {
+	public class Stage6Tests {
+		const string UI = "press \"UI Root\" ";
+		// The talk, the key door, the five items, the mirror uncovered and its four fragments placed: 131 is up.
+		const string ToMirror = "wait 3; close 9; wait 1.1; close 15; wait 0.7; close 3; arrow BottomBtn; tap MirrorCover; tap Mirror0; close 1; "
+			+ "arrow GoBtn6; box 1; tap GymnasiumDoor; wait 1; tap GymnasiumDoor; tap Item3; close 1; arrow BottomBtn; arrow BottomBtn; "
+			+ "arrow GoBtn8; tap Item0; close 2; arrow BottomBtn; arrow GoBtn9; tap Item1; close 1; arrow BottomBtn; arrow GoBtn10; tap Item2; close 1; arrow BottomBtn; "
+			+ "box 1; tap MirrorCover; tap Mirror1; close 1; box 3; tap MirrorCover; tap Mirror1; close 1; box 4; tap MirrorCover; tap Mirror1; close 1; "
+			+ "arrow BottomBtn; tap Item4; close 1; arrow LeftBtn; box 1; tap MirrorCover; tap Mirror1";
+		// Glued, then shown to the ghost in the care room (5).
+		const string Clear = "box 2; tap Mirror2; close 7; arrow GoBtn5; close 1; wait 1.75; close 5; box 1; tap Ghost; close 1; wait 3; close 5; wait 1.1; "
+			+ "press ClearBtn ClearBtnPush; wait 1";
+		// Shown to the ghost unglued: 154, then 8, then the fade to the GameOver scene.
+		const string GameOver = "close 2; arrow GoBtn5; close 1; wait 1.75; close 5; box 1; tap Ghost; close 2; wait 1.1";
+
+		// Expands the shorthand into player commands.
+		static string[] Steps(string steps) => steps.Split("; ").SelectMany(s => s.Split(' ') switch {
+			["close", var n] => Enumerable.Repeat(new[] { "wait 0.6", UI + "TextUnDisp" }, int.Parse(n)).SelectMany(c => c),
+			["arrow", var b] => new[] { UI + "StageArrow " + b, "wait 0.6" },
+			["box", var n] => new[] { UI + "UseItem ItemBox" + n },
+			_ => new[] { s } }).ToArray();
+
+		static GameRun ToTheMirror(){
+			GameRun run = new GameRun("st6");
+			Assert.Contains("CutinLabel: 第六章", run.Look);
+			run.Do(Steps(ToMirror));
+			Assert.Contains("close-up itembox_mirror", run.Do("wait 0.6", "look"));
+			Assert.Contains("SystemText: line 131", run.Look);
+			Assert.Contains("items itembox_flashlight itembox_mirror itembox_glue - -", run.Look);
+			return run;
+		}
+
+		[Fact]
+		public void Stage6IsClearedFromTheCutinToTheSavedProgress(){
+			GameRun run = ToTheMirror();
+			run.Do(Steps(Clear));
+			Assert.Contains("Rectangle = rectangle", run.Look);
+			Assert.Equal(6, PlayerPrefs.GetInt("ClearStageNo"));
+			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_6"));
+			Assert.True(GameRun.Posted("clear_update.php"));
+		}
+
+		[Fact]
+		public void TheMirrorShownToTheGhostUngluedIsTheGameOver(){
+			GameRun run = ToTheMirror();
+			run.Do(Steps(GameOver));
+			Assert.Equal("GameOver", Application.loadedLevelName);
+		}
+
+		[Fact]
+		public void TheGhostWantsTheMirrorTheDoorTheKeyAndAFragmentFromItsBoxIsOnlyLookedAt(){
+			GameRun run = new GameRun("st6");
+			run.Do(Steps("wait 3; close 9; wait 1.1; close 15; wait 0.7; close 3; tap Ghost; wait 0.6"));
+			Assert.Contains("GhostText: line 135", run.Look);
+			run.Do(Steps("close 1; arrow BottomBtn; arrow GoBtn6; tap GymnasiumDoor; wait 0.6"));
+			Assert.Contains("Text: line 185", run.Look);	// no key marked: the door stays shut
+			Assert.Contains("RoomName = name6", run.Look);
+			run.Do(Steps("close 1; arrow BottomBtn; arrow GoBtn10; tap Item2; close 1; box 2; box 2; wait 0.6"));
+			Assert.Contains("close-up itembox_fragment2", run.Look);
+			Assert.Contains("Text: line 127", run.Look);
+		}
+	}
+}
