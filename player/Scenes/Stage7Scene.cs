@@ -1,0 +1,48 @@
+// Stage 7, the classroom (GM_St7): the classroom ghost, the riddle typed into an input, the letters in the lockers, the ghost's choice.
+using UnityEngine;
+using static ScenePlayer.Build;
+
+namespace ScenePlayer {
+	[Scene("st7")]
+	static class Stage7Scene {
+		public static void Build(){
+			StageFrame f = StageFrame.Create<GM_St7>();
+			// The classroom (room 1): the ghost, unseen and untappable until it fades in, and the hint.
+			SpriteRenderer ghost = f.SpriteEvent("Ghost", 1, true, false);
+			ghost.color = new Color(1, 1, 1, 0);
+			Set(f.GM, "ClassRoomGhost", ghost);
+			Set(f.GM, "Hint", f.Event("Hint", 1).gameObject);
+			// The cleaning lockers (room 8): a letter in each, seen and tappable only with its door open, and one standing free.
+			Set(f.GM, "Item", new[] { f.SpriteEvent("Item0", 8, false, false), f.SpriteEvent("Item1", 8, false, false), f.SpriteEvent("Item2", 8, true) });
+			Set(f.GM, "RightDummyBtn", f.Dummy("RightDummyBtn", f.ToolB.RightBtn));
+			// The lockers' room stays locked until the riddle is answered: its arrow dimmed and off.
+			Add<UISprite>(f.ToolB.GoBtn8, "color", new Color(0.5f, 0.5f, 0.5f, 1));
+			f.ToolB.GoBtn8.collider2D.enabled = false;
+
+			// The answer panel: the input, its label and the solve button.
+			GameObject panel = UiSprite("Inputtext", f.UIRoot, "answer", false).gameObject;
+			UILabel label = Label("InputLabel", panel);
+			GameObject input = Obj("UIInputText", panel);
+			Add<TypedInput>(input, "label", label, "target", f.GameManager, "method", "OnAnswerInput");
+			Set(f.GM, "Inputtext", panel);
+			Set(f.GM, "UIInputText", Add<UIInput>(input));
+			Set(f.GM, "InputLabel", label);
+			Set(f.GM, "SolveBtn", Button("SolveBtn", panel));
+			Set(f.GM, "st7Choice", UiSprite("st7Choice", f.UIRoot, "choice", false).gameObject);
+		}
+	}
+
+	// NGUI's input as the scene wires it (its change notifies the game manager): what the player types with
+	// `press UIInputText Type TEXT` becomes the input's value and its label's text, and goes to the method.
+	class TypedInput : MonoBehaviour {
+		public UILabel label = null;
+		public GameObject target = null;
+		public string method = null;
+
+		void Type(string text){
+			GetComponent<UIInput>().value = text;
+			label.text = text;
+			target.SendMessage(method, text);
+		}
+	}
+}

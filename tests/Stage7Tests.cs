@@ -1,0 +1,82 @@
+// Stage 7 from the player (`dotnet run --project player st7`): ToRiddle, Riddle and ToChoice below, then Clear (or GameOver), in
+// shorthand: "close N" is N times `wait 0.6` then `press "UI Root" TextUnDisp`; "arrow X" is `press "UI Root" StageArrow X` then
+// `wait 0.6`; the rest are the player's own commands (`press UIInputText Type TEXT` types into the answer input).
+// Scene data: the ghost and the hint in the classroom (room 1); both lockers' letters and the third letter in room 8.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests {
+	public class Stage7Tests {
+		const string UI = "press \"UI Root\" ";
+		// The talk, the corridor, the classroom twice, the dummy arrow: the ghost asks its riddle (0 and the answer panel).
+		const string ToRiddle = "wait 3; close 2; arrow BottomBtn; arrow BottomBtn; arrow RightBtn; arrow GoBtn1; arrow LeftBtn; "
+			+ "press \"UI Root\" StageArrow RightBtn; close 2; press GameManager StageArrow RightDummyBtn; wait 1; close 8";
+		const string Riddle = "press UIInputText Type getabako; press GameManager SolveCheck; close 3";
+		// The lockers' room, opened by the answer: three letters, back to the classroom, where the ghost offers its choice.
+		const string ToChoice = "arrow RightBtn; arrow GoBtn3; arrow LeftBtn; arrow GoBtn8; close 4; tap LockerDoor0; tap Item0; close 1; "
+			+ "tap LockerDoor1; tap Item1; close 1; tap Item2; close 1; arrow BottomBtn; arrow BottomBtn; arrow RightBtn; arrow GoBtn1; close 1; wait 1.5; tap Ghost";
+		const string Clear = "press GameManager GhostPassLeter 2; wait 4; close 2; wait 1.1; press ClearBtn ClearBtnPush; wait 1";
+		// Any other letter: 173, then 8, then the fade to the GameOver scene.
+		const string GameOver = "press GameManager GhostPassLeter 1; close 2; wait 1.1";
+
+		// Expands the shorthand into player commands.
+		static string[] Steps(string steps) => steps.Split("; ").SelectMany(s => s.Split(' ') switch {
+			["close", var n] => Enumerable.Repeat(new[] { "wait 0.6", UI + "TextUnDisp" }, int.Parse(n)).SelectMany(c => c),
+			["arrow", var b] => new[] { UI + "StageArrow " + b, "wait 0.6" },
+			_ => new[] { s } }).ToArray();
+
+		static GameRun ToTheChoice(){
+			GameRun run = new GameRun("st7");
+			Random.seed = 1;
+			Assert.Contains("CutinLabel: 第七章", run.Look);
+			run.Do(Steps(ToRiddle + "; " + Riddle + "; " + ToChoice));
+			Assert.Contains("st7Choice = choice", run.Look);
+			Assert.Contains("items itembox_flashlight itembox_letter_mini0 itembox_letter_mini1 itembox_letter_mini2 -", run.Look);
+			return run;
+		}
+
+		[Fact]
+		public void Stage7IsClearedFromTheCutinToTheSavedProgress(){
+			GameRun run = ToTheChoice();
+			run.Do(Steps(Clear));
+			Assert.Contains("Rectangle = rectangle", run.Look);
+			Assert.Contains("items itembox_flashlight - - - -", run.Look);
+			Assert.Equal(7, PlayerPrefs.GetInt("ClearStageNo"));
+			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_7"));
+			Assert.True(GameRun.Posted("clear_update.php"));
+		}
+
+		[Fact]
+		public void AnotherLetterForTheGhostIsTheGameOver(){
+			GameRun run = ToTheChoice();
+			run.Do(Steps(GameOver));
+			Assert.Equal("GameOver", Application.loadedLevelName);
+		}
+
+		[Fact]
+		public void AWrongAnswerIsClearedAndAskedAgainTheLockersRoomOpensOnlyOnTheAnswer(){
+			GameRun run = new GameRun("st7");
+			Random.seed = 1;
+			run.Do(Steps("wait 3; close 2; arrow BottomBtn; wait 0.6"));
+			Assert.DoesNotContain("GoBtn8", run.Look);	// locked: seen dimmed, not pressable
+			run.Do(Steps("arrow BottomBtn; arrow RightBtn; arrow GoBtn1; arrow LeftBtn; press \"UI Root\" StageArrow RightBtn; close 2; "
+				+ "press GameManager StageArrow RightDummyBtn; wait 1; close 8; press UIInputText Type tegam"));
+			Assert.Contains("InputLabel: tegam", run.Look);
+			run.Do(Steps("press GameManager SolveCheck; wait 0.6"));
+			Assert.Contains("GhostText: line 373", run.Look);
+			Assert.DoesNotContain("Inputtext", run.Look);
+			run.Do(Steps("close 1; wait 0.6"));
+			Assert.Contains("Text: line 374", run.Look);
+			run.Do(Steps("close 1; tap Ghost"));
+			Assert.Contains("Inputtext = answer", run.Look);
+			Assert.DoesNotContain("InputLabel", run.Look);	// emptied, and the input too
+			Assert.Equal("", Object.FindObjectOfType<UIInput>().value);
+			// Trailing spaces (a full-width one too) are dropped; "テガミ" is the other family of answers: 168.
+			run.Do(Steps("press UIInputText Type \"テガミ　 \"; press GameManager SolveCheck; wait 0.6"));
+			Assert.Contains("Text: line 168", run.Look);
+			run.Do(Steps("close 3; arrow RightBtn; arrow GoBtn3; arrow LeftBtn"));
+			Assert.Contains("GoBtn8", run.Look);
+		}
+	}
+}
