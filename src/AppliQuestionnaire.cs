@@ -38,8 +38,7 @@ public class AppliQuestionnaire : QuestionnaireBase
     {
 		yield return null;
 		Debug.Log("Data--->" + data);
-		// Expects "sexflags&ageflags", each a comma list of "0" or "1", and the age list needs at
-		// least as many entries as the sex list.
+		// Expects "sexflags&ageflags", each a comma list of "0" or "1".
 		string[] _data = data.Split(new char[]
 		{
 			'&'
@@ -62,6 +61,9 @@ public class AppliQuestionnaire : QuestionnaireBase
 			{
 				sex = i + 1;
 			}
+		}
+		for (int i = 0; i < _age.Length; i++)
+		{
 			if (_age[i] == "1")
 			{
 				age = i + 1;

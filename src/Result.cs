@@ -20,9 +20,9 @@ public class Result : MonoBehaviour {
 
 		reviewfin = PlayerPrefs.GetString ("ReviewFin");
 
-		// A missing key counts as "bad". Any value other than "true" or "bad" shows neither
-		// ending.
-		resulttype = PlayerPrefs.GetString ("ResultType", "bad");
+		// The ending GM_St11 saved under "TitleBG". A missing key counts as "bad". Any value other
+		// than "true" or "bad" shows neither ending.
+		resulttype = PlayerPrefs.GetString ("TitleBG", "bad");
 		if (resulttype == "true") {
 			True.SetActive (true);
 		} else if (resulttype == "bad") {
