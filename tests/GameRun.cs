@@ -11,6 +11,8 @@ using Xunit;
 
 namespace Tests {
 	public class GameRun {
+		public const string UI = "press \"UI Root\" ", Close = UI + "TextUnDisp", Arrow = UI + "StageArrow ", Box = UI + "UseItem ItemBox";
+
 		// Every line the game logged since the run started.
 		public static readonly List<string> Log = new List<string>();
 		static GameRun(){ Engine.Logged += (type, message) => Log.Add(message); }
@@ -41,6 +43,29 @@ namespace Tests {
 		}
 
 		public string Look => Do("look");
+
+		// The screen's line of objects shown.
+		public string Shown => Look.Split('\n').First(l => l.StartsWith("shown "));
+
+		// The clear button was pressed: the rectangle shows and the stage's progress is saved.
+		public void AssertCleared(int stage){
+			Assert.Contains("Rectangle = rectangle", Look);
+			Assert.Equal(stage, PlayerPrefs.GetInt("ClearStageNo"));
+			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_" + stage));
+		}
+
+		// N times: `wait 0.6` then close the text.
+		public static string[] Closes(int n) => Enumerable.Repeat(new[] { "wait 0.6", Close }, n).SelectMany(c => c).ToArray();
+
+		// Expands the tests' shorthand, steps split by "; ", into player commands: "close N" is N times `wait 0.6` then
+		// `press "UI Root" TextUnDisp`; "arrow X" is `press "UI Root" StageArrow X` then `wait 0.6`; "box N" is
+		// `press "UI Root" UseItem ItemBoxN`; "tap X N" is N times `tap X`; the rest are the player's own commands.
+		public static string[] Steps(string steps) => steps.Split("; ").SelectMany(s => s.Split(' ') switch {
+			["close", var n] => Closes(int.Parse(n)),
+			["arrow", var b] => new[] { Arrow + b, "wait 0.6" },
+			["box", var n] => new[] { Box + n },
+			["tap", var x, var n] => Enumerable.Repeat("tap " + x, int.Parse(n)),
+			_ => new[] { s } }).ToArray();
 
 		// The loopback server got a post to this path (HTTP runs in real time).
 		public static bool Posted(string path) =>

@@ -10,16 +10,14 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Tests.GameRun;
 
 namespace Tests {
 	public class Stage10Tests {
-		const string Close = "press \"UI Root\" TextUnDisp", Box = "press \"UI Root\" UseItem ItemBox";
 		static readonly string[] Dummy = { "press GameManager StageArrow RightDummyBtn", "wait 0.5" };
 
-		static string[] Closes(int n) => Enumerable.Repeat(new[] { "wait 0.6", Close }, n).SelectMany(c => c).ToArray();
-		static string[] Arrows(params string[] a) => a.SelectMany(x => new[] { "press \"UI Root\" StageArrow " + x, "wait 0.5" }).ToArray();
+		static string[] Arrows(params string[] a) => a.SelectMany(x => new[] { Arrow + x, "wait 0.5" }).ToArray();
 		static string[] Answer(string soul, string date) => new[] { "tap " + soul, "press UIInputText Type " + date, "press GameManager SolveCheck", "wait 0.6" };
-		static string Shown(GameRun run) => run.Look.Split('\n').First(l => l.StartsWith("shown "));
 
 		// From the cut-in to room 1 with the souls out: the key, the rooftop stairs, the first soul contact.
 		static GameRun ToTheSouls(){
@@ -36,7 +34,7 @@ namespace Tests {
 			run.Do(Arrows("LeftBtn", "GoBtn1"));
 			Assert.Contains("Text: line 311", run.Do("wait 0.5", "look"));
 			run.Do(Closes(1));
-			Assert.Contains("Soul0", Shown(run));
+			Assert.Contains("Soul0", run.Shown);
 			return run;
 		}
 
@@ -58,9 +56,7 @@ namespace Tests {
 			run.Do(Dummy);
 			run.Do(Closes(5));
 			run.Do("wait 1.2", "press ClearBtn ClearBtnPush", "wait 1");
-			Assert.Contains("Rectangle = rectangle", run.Look);
-			Assert.Equal(10, PlayerPrefs.GetInt("ClearStageNo"));
-			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_10"));
+			run.AssertCleared(10);
 		}
 
 		[Fact]
@@ -72,16 +68,16 @@ namespace Tests {
 			run.Do(Answer("Soul0", "11月18日"));
 			run.Do(Closes(1));
 			run.Do(Arrows("RightBtn", "GoBtn3", "LeftBtn", "GoBtn5"));
-			Assert.DoesNotContain("Item3", Shown(run));
+			Assert.DoesNotContain("Item3", run.Shown);
 			run.Do("tap Curtain_Close", "tap Item3", "wait 0.6", Close, "tap Item4", "wait 0.6", Close, Box + 2, Box + 2);
-			Assert.Contains("MedicinePiece4", Shown(run));
+			Assert.Contains("MedicinePiece4", run.Shown);
 			run.Do(Enumerable.Range(0, 5).Select(i => "tap MedicinePiece" + i).ToArray());
-			Assert.DoesNotContain("MedicinePiece", Shown(run));
+			Assert.DoesNotContain("MedicinePiece", run.Shown);
 			run.Do(Box + 1, Box + 1, "tap Arrow0", "tap Arrow0", "tap Arrow0", "tap Arrow0", "tap Arrow0", "wait 0.6");
 			Assert.Contains("Text: line 301", run.Look);	// a wrong order starts again
 			run.Do("tap Arrow1", "tap Arrow0", "tap Arrow0", "tap Arrow1", "tap Arrow0", "wait 0.6");	// R L L R L
 			Assert.Contains("Text: line 302", run.Look);
-			Assert.Contains("File1", Shown(run));
+			Assert.Contains("File1", run.Shown);
 			Assert.DoesNotContain("itembox_medicine", run.Look);
 			run.Do(Closes(2));
 			run.Do(Answer("Soul1", "0913"));
@@ -91,7 +87,7 @@ namespace Tests {
 			Assert.Contains("close-up itembox_palette_on_up", run.Look);	// the olive paint on the palette
 			run.Do(Close, Box + 2, "tap Canvas0", "wait 0.6", "tap CanvasUp0", "wait 4.8");
 			Assert.Contains("Text: line 309", run.Look);
-			Assert.Contains("Canvas1", Shown(run));
+			Assert.Contains("Canvas1", run.Shown);
 			run.Do(Close);
 			run.Do(Answer("Soul2", "11/26"));
 			run.Do(Closes(1));
@@ -104,12 +100,12 @@ namespace Tests {
 			run.Do("tap Soul0", "press UIInputText Type 913");	// the second soul's date
 			Assert.Contains("InputLabel: 913", run.Look);
 			run.Do("press GameManager SolveCheck", "wait 0.6");
-			Assert.Contains("Soul0", Shown(run));
+			Assert.Contains("Soul0", run.Shown);
 			Assert.Contains("Inputtext = answer", run.Look);
 			Assert.Equal("", GameObject.Find("UIInputText").GetComponent<UIInput>().value);
 			Assert.DoesNotContain("Inputtext", run.Do(Close, "look"));	// closing the text hides the input
 			run.Do(Answer("Soul0", "\"1118 \""));	// trailing spaces are dropped
-			Assert.DoesNotContain("Soul0", Shown(run));
+			Assert.DoesNotContain("Soul0", run.Shown);
 			Assert.Contains("Text: line 312", run.Look);
 		}
 	}

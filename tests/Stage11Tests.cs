@@ -14,12 +14,12 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Tests.GameRun;
 
 namespace Tests {
 	public class Stage11Tests {
-		const string Close = "press \"UI Root\" TextUnDisp", Arrow = "press \"UI Root\" StageArrow ", Choose = "press GameManager GhostCommandChoice ";
+		const string Choose = "press GameManager GhostCommandChoice ";
 
-		static string[] Closes(int n) => Enumerable.Repeat(new[] { "wait 0.6", Close }, n).SelectMany(c => c).ToArray();
 		static string Buttons(GameRun run) => run.Look.Split('\n').Last();
 		static float Alpha(string name) => GameObject.Find(name).GetComponent<UI2DSprite>().color.a;
 

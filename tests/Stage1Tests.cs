@@ -1,10 +1,8 @@
-using UnityEngine;
 using Xunit;
+using static Tests.GameRun;
 
 namespace Tests {
 	public class Stage1Tests {
-		const string Close = "press \"UI Root\" TextUnDisp", Arrow = "press \"UI Root\" StageArrow ";
-
 		[Fact]
 		public void Stage1IsClearedFromTheCutinToTheSavedProgress(){
 			GameRun run = new GameRun("st1");
@@ -18,9 +16,7 @@ namespace Tests {
 			run.Do(Close, "tap BG0Curtain", "wait 1");
 			Assert.Contains("shown BG0Curtain NightBg Ghost", run.Look);
 			run.Do(Close, "wait 1.5", "press ClearBtn ClearBtnPush", "wait 1");
-			Assert.Contains("Rectangle = rectangle", run.Look);
-			Assert.Equal(1, PlayerPrefs.GetInt("ClearStageNo"));
-			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_1"));
+			run.AssertCleared(1);
 			Assert.True(GameRun.Posted("clear_update.php"));
 		}
 	}

@@ -9,11 +9,10 @@
 // `press "UI Root" StageArrow LeftBtn`; close text 19 after the first), then close text 8.
 using UnityEngine;
 using Xunit;
+using static Tests.GameRun;
 
 namespace Tests {
 	public class Stage2Tests {
-		const string Close = "press \"UI Root\" TextUnDisp", Arrow = "press \"UI Root\" StageArrow ";
-
 		// From the cut-in to the ghost out in room 1 (text 13 read).
 		static GameRun GhostOut(){
 			GameRun run = new GameRun("st2");
@@ -38,9 +37,7 @@ namespace Tests {
 			run.Do("tap Light", "wait 1");
 			Assert.Contains("shown LightOn", run.Look);
 			run.Do(Close, "wait 1.5", "press ClearBtn ClearBtnPush", "wait 1");
-			Assert.Contains("Rectangle = rectangle", run.Look);
-			Assert.Equal(2, PlayerPrefs.GetInt("ClearStageNo"));
-			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_2"));
+			run.AssertCleared(2);
 		}
 
 		[Fact]

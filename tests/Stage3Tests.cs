@@ -8,12 +8,16 @@
 //   press "UI Root" StageArrow RightBtn | wait 7                                     (room 2: the big ghost, text 29)
 //   press "UI Root" TextUnDisp | wait 1 | press "UI Root" TextUnDisp | wait 1 | press "UI Root" TextUnDisp   (30, 31)
 //   wait 1.5 | press ClearBtn ClearBtnPush
+// Game over: each step right from room 0 brings the ghost closer, the third to its last waypoint (text 8):
+//   wait 3 | press "UI Root" StageArrow RightBtn | wait 1 | press "UI Root" StageArrow LeftBtn | wait 1
+//   press "UI Root" StageArrow RightBtn | wait 1 | press "UI Root" StageArrow LeftBtn | wait 1
+//   press "UI Root" StageArrow RightBtn | wait 1 | press "UI Root" TextUnDisp | wait 1.5            (the GameOver scene)
 using UnityEngine;
 using Xunit;
+using static Tests.GameRun;
 
 namespace Tests {
 	public class Stage3Tests {
-		const string Close = "press \"UI Root\" TextUnDisp", Arrow = "press \"UI Root\" StageArrow ", Box = "press \"UI Root\" UseItem ItemBox";
 		const string NoArrows = "buttons ItemBox0 ItemBox1 ItemBox2 ItemBox3 ItemBox4";
 
 		static float BigGhostAlpha => GameObject.Find("BigGhost").GetComponent<UI2DSprite>().color.a;
@@ -47,9 +51,19 @@ namespace Tests {
 			run.Do(Close, "wait 1", Close, "wait 1", Close);
 			Assert.EndsWith(NoArrows, run.Look);	// no way out of room 2 while the clear fades in
 			run.Do("wait 1.5", "press ClearBtn ClearBtnPush", "wait 1");
-			Assert.Contains("Rectangle = rectangle", run.Look);
-			Assert.Equal(3, PlayerPrefs.GetInt("ClearStageNo"));
-			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_3"));
+			run.AssertCleared(3);
+		}
+
+		[Fact]
+		public void TheGhostReachingItsLastWaypointLoadsGameOver(){
+			GameRun run = new GameRun("st3");
+			run.Do("wait 3", Arrow + "RightBtn", "wait 1");
+			Assert.EndsWith(NoArrows + " LeftBtn RightDummyBtn", run.Look);	// the dummy holds the right arrow
+			run.Do(Arrow + "LeftBtn", "wait 1", Arrow + "RightBtn", "wait 1", Arrow + "LeftBtn", "wait 1", Arrow + "RightBtn", "wait 1");
+			Assert.Contains("Text: line 8", run.Look);
+			Assert.True(GameObject.Find("Smile").renderer.enabled);
+			run.Do(Close, "wait 1.5");
+			Assert.Equal("GameOver", Application.loadedLevelName);
 		}
 	}
 }

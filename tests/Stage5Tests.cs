@@ -1,15 +1,15 @@
-// Stage 5 from the player (`dotnet run --project player st5`): ToGhost below, then Clear (or GameOver), in shorthand:
-// "close N" is N times `wait 0.6` then `press "UI Root" TextUnDisp`; "arrow X" is `press "UI Root" StageArrow X` then
-// `wait 0.6`; "box N" is `press "UI Root" UseItem ItemBoxN`; "tap X N" is N times `tap X`; the rest are the player's own commands.
+// Stage 5 from the player (`dotnet run --project player st5`): ToGhost below, then Clear (or GameOver), in shorthand
+// (see GameRun.Steps).
 // Scene data: all in the care room (5): the ghost with its hands, the padlock behind the curtain opening the three dials'
 // close-up (Tenkey), the first-aid kit and its three items; the dummy bottom arrow is pressed as `press GameManager StageArrow DummyBottomBtn`.
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Tests.GameRun;
 
 namespace Tests {
 	public class Stage5Tests {
-		const string UI = "press \"UI Root\" ", Dummy = "press GameManager StageArrow DummyBottomBtn";
+		const string Dummy = "press GameManager StageArrow DummyBottomBtn";
 		// Into the care room, its talk, the curtain opened (the padlock behind it) and the ghost's arrival: 76 closed.
 		const string ToGhost = "wait 3; arrow GoBtn5; close 5; wait 1; close 1; wait 0.4; close 4; tap Curtain_Close; wait 0.4; close 2; wait 1; close 2";
 		// The flashlight switched on and marked, shown to the ghost; its talk; the padlock's dials set to 3 1 8; the key's talk.
@@ -17,14 +17,6 @@ namespace Tests {
 		const string Clear = "tap No0 3; tap No1 1; tap No2 8; close 4; wait 1.1; press ClearBtn ClearBtnPush; wait 1";
 		// The ghost comes closer at each dummy press (three steps); the fourth press brings 8, then the fade to GameOver.
 		const string GameOver = Dummy + "; close 2; " + Dummy + "; close 2; " + Dummy + "; close 2; " + Dummy + "; close 1; wait 1.1";
-
-		// Expands the shorthand into player commands.
-		static string[] Steps(string steps) => steps.Split("; ").SelectMany(s => s.Split(' ') switch {
-			["close", var n] => Enumerable.Repeat(new[] { "wait 0.6", UI + "TextUnDisp" }, int.Parse(n)).SelectMany(c => c),
-			["arrow", var b] => new[] { UI + "StageArrow " + b, "wait 0.6" },
-			["box", var n] => new[] { UI + "UseItem ItemBox" + n },
-			["tap", var x, var n] => Enumerable.Repeat("tap " + x, int.Parse(n)),
-			_ => new[] { s } }).ToArray();
 
 		static GameRun ToTheGhost(){
 			GameRun run = new GameRun("st5");
@@ -50,9 +42,7 @@ namespace Tests {
 			GameRun run = ToThePadlock();
 			run.Do(Steps(Clear));
 			Assert.Contains("items itembox_flashlight* itembox_key", run.Look);
-			Assert.Contains("Rectangle = rectangle", run.Look);
-			Assert.Equal(5, PlayerPrefs.GetInt("ClearStageNo"));
-			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_5"));
+			run.AssertCleared(5);
 		}
 
 		[Fact]

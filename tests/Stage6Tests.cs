@@ -1,14 +1,12 @@
-// Stage 6 from the player (`dotnet run --project player st6`): ToMirror below, then Clear (or GameOver), in shorthand:
-// "close N" is N times `wait 0.6` then `press "UI Root" TextUnDisp`; "arrow X" is `press "UI Root" StageArrow X` then
-// `wait 0.6`; "box N" is `press "UI Root" UseItem ItemBoxN`; the rest are the player's own commands.
+// Stage 6 from the player (`dotnet run --project player st6`): ToMirror below, then Clear (or GameOver), in shorthand
+// (see GameRun.Steps).
 // Scene data: glue in room 8, fragments 1-4 in 9, 10, 7 (the gymnasium, behind the key door in 6) and 3, the mirror in 4.
-using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Tests.GameRun;
 
 namespace Tests {
 	public class Stage6Tests {
-		const string UI = "press \"UI Root\" ";
 		// The talk, the key door, the five items, the mirror uncovered and its four fragments placed: 131 is up.
 		const string ToMirror = "wait 3; close 9; wait 1.1; close 15; wait 0.7; close 3; arrow BottomBtn; tap MirrorCover; tap Mirror0; close 1; "
 			+ "arrow GoBtn6; box 1; tap GymnasiumDoor; wait 1; tap GymnasiumDoor; tap Item3; close 1; arrow BottomBtn; arrow BottomBtn; "
@@ -20,13 +18,6 @@ namespace Tests {
 			+ "press ClearBtn ClearBtnPush; wait 1";
 		// Shown to the ghost unglued: 154, then 8, then the fade to the GameOver scene.
 		const string GameOver = "close 2; arrow GoBtn5; close 1; wait 1.75; close 5; box 1; tap Ghost; close 2; wait 1.1";
-
-		// Expands the shorthand into player commands.
-		static string[] Steps(string steps) => steps.Split("; ").SelectMany(s => s.Split(' ') switch {
-			["close", var n] => Enumerable.Repeat(new[] { "wait 0.6", UI + "TextUnDisp" }, int.Parse(n)).SelectMany(c => c),
-			["arrow", var b] => new[] { UI + "StageArrow " + b, "wait 0.6" },
-			["box", var n] => new[] { UI + "UseItem ItemBox" + n },
-			_ => new[] { s } }).ToArray();
 
 		static GameRun ToTheMirror(){
 			GameRun run = new GameRun("st6");
@@ -42,9 +33,7 @@ namespace Tests {
 		public void Stage6IsClearedFromTheCutinToTheSavedProgress(){
 			GameRun run = ToTheMirror();
 			run.Do(Steps(Clear));
-			Assert.Contains("Rectangle = rectangle", run.Look);
-			Assert.Equal(6, PlayerPrefs.GetInt("ClearStageNo"));
-			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_6"));
+			run.AssertCleared(6);
 			Assert.True(GameRun.Posted("clear_update.php"));
 		}
 

@@ -1,14 +1,12 @@
 // Stage 7 from the player (`dotnet run --project player st7`): ToRiddle, Riddle and ToChoice below, then Clear (or GameOver), in
-// shorthand: "close N" is N times `wait 0.6` then `press "UI Root" TextUnDisp`; "arrow X" is `press "UI Root" StageArrow X` then
-// `wait 0.6`; the rest are the player's own commands (`press UIInputText Type TEXT` types into the answer input).
+// shorthand (see GameRun.Steps); `press UIInputText Type TEXT` types into the answer input.
 // Scene data: the ghost and the hint in the classroom (room 1); both lockers' letters and the third letter in room 8.
-using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Tests.GameRun;
 
 namespace Tests {
 	public class Stage7Tests {
-		const string UI = "press \"UI Root\" ";
 		// The talk, the corridor, the classroom twice, the dummy arrow: the ghost asks its riddle (0 and the answer panel).
 		const string ToRiddle = "wait 3; close 2; arrow BottomBtn; arrow BottomBtn; arrow RightBtn; arrow GoBtn1; arrow LeftBtn; "
 			+ "press \"UI Root\" StageArrow RightBtn; close 2; press GameManager StageArrow RightDummyBtn; wait 1; close 8";
@@ -19,12 +17,6 @@ namespace Tests {
 		const string Clear = "press GameManager GhostPassLeter 2; wait 4; close 2; wait 1.1; press ClearBtn ClearBtnPush; wait 1";
 		// Any other letter: 173, then 8, then the fade to the GameOver scene.
 		const string GameOver = "press GameManager GhostPassLeter 1; close 2; wait 1.1";
-
-		// Expands the shorthand into player commands.
-		static string[] Steps(string steps) => steps.Split("; ").SelectMany(s => s.Split(' ') switch {
-			["close", var n] => Enumerable.Repeat(new[] { "wait 0.6", UI + "TextUnDisp" }, int.Parse(n)).SelectMany(c => c),
-			["arrow", var b] => new[] { UI + "StageArrow " + b, "wait 0.6" },
-			_ => new[] { s } }).ToArray();
 
 		static GameRun ToTheChoice(){
 			GameRun run = new GameRun("st7");
@@ -40,10 +32,8 @@ namespace Tests {
 		public void Stage7IsClearedFromTheCutinToTheSavedProgress(){
 			GameRun run = ToTheChoice();
 			run.Do(Steps(Clear));
-			Assert.Contains("Rectangle = rectangle", run.Look);
 			Assert.Contains("items itembox_flashlight - - - -", run.Look);
-			Assert.Equal(7, PlayerPrefs.GetInt("ClearStageNo"));
-			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_7"));
+			run.AssertCleared(7);
 			Assert.True(GameRun.Posted("clear_update.php"));
 		}
 

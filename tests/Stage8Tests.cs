@@ -1,15 +1,13 @@
-// Stage 8 from the player (`dotnet run --project player st8`): ToCanvas below, then Clear (or GameOver), in shorthand:
-// "close N" is N times `wait 0.6` then `press "UI Root" TextUnDisp`; "arrow X" is `press "UI Root" StageArrow X` then
-// `wait 0.6`; "box N" is `press "UI Root" UseItem ItemBoxN`; the rest are the player's own commands.
+// Stage 8 from the player (`dotnet run --project player st8`): ToCanvas below, then Clear (or GameOver), in shorthand
+// (see GameRun.Steps).
 // Scene data: the art room (room 9) holds the ghost, the canvases, the poster and the three cleaning things; the canvas
 // close-up holds both dirt layers, the dirt to tap and the clean picture.
-using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Tests.GameRun;
 
 namespace Tests {
 	public class Stage8Tests {
-		const string UI = "press \"UI Root\" ";
 		// The talk, the corridor, the art room, the ghost at the canvas, then turpentine, knife and cloth into boxes 1, 2, 3, and
 		// the canvas close-up opened.
 		const string ToArtRoom = "wait 3; close 5; arrow RightBtn; arrow GoBtn3; arrow LeftBtn; close 6; arrow GoBtn9; close 3";
@@ -20,13 +18,6 @@ namespace Tests {
 		// Cloth first: the second dirt layer, the ghost's 235, then 8, then the fade to the GameOver scene.
 		const string GameOver = "box 3; tap CanvasDirt; close 1; tap Canvas1; box 1; tap CanvasDirt; close 1; tap Canvas1; box 2; tap CanvasDirt; "
 			+ "wait 4.5; close 2; wait 1.1";
-
-		// Expands the shorthand into player commands.
-		static string[] Steps(string steps) => steps.Split("; ").SelectMany(s => s.Split(' ') switch {
-			["close", var n] => Enumerable.Repeat(new[] { "wait 0.6", UI + "TextUnDisp" }, int.Parse(n)).SelectMany(c => c),
-			["arrow", var b] => new[] { UI + "StageArrow " + b, "wait 0.6" },
-			["box", var n] => new[] { UI + "UseItem ItemBox" + n },
-			_ => new[] { s } }).ToArray();
 
 		static GameRun ToTheCanvas(){
 			GameRun run = new GameRun("st8");
@@ -42,10 +33,8 @@ namespace Tests {
 		public void Stage8IsClearedFromTheCutinToTheSavedProgress(){
 			GameRun run = ToTheCanvas();
 			run.Do(Steps(Clear));
-			Assert.Contains("Rectangle = rectangle", run.Look);
 			Assert.Contains("shown DummyCanvas CanvasCleaned", run.Look);
-			Assert.Equal(8, PlayerPrefs.GetInt("ClearStageNo"));
-			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_8"));
+			run.AssertCleared(8);
 			Assert.True(GameRun.Posted("clear_update.php"));
 		}
 

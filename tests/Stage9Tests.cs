@@ -8,14 +8,11 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Tests.GameRun;
 
 namespace Tests {
 	public class Stage9Tests {
-		const string Close = "press \"UI Root\" TextUnDisp", Arrow = "press \"UI Root\" StageArrow ";
-
-		static string[] Closes(int n) => Enumerable.Repeat(new[] { "wait 0.6", Close }, n).SelectMany(c => c).ToArray();
 		static string Sprite(string tenkey) => GameObject.Find(tenkey).GetComponent<tk2dSprite>().spriteName;
-		static string Shown(GameRun run) => run.Look.Split('\n').First(l => l.StartsWith("shown "));
 
 		static GameRun Start(){
 			GameRun run = new GameRun("st9");
@@ -49,15 +46,13 @@ namespace Tests {
 			Assert.Contains("Text: line 267", run.Look);
 			run.Do(Closes(3));
 			run.Do("tap Book", "tap Tenkey1", "tap Tenkey2", "tap Tenkey2", "wait 0.6");
-			Assert.Contains("BookOpen", Shown(run));
+			Assert.Contains("BookOpen", run.Shown);
 			run.Do(Closes(1));
 			Assert.Contains("Text: line 271", run.Do("wait 0.6", "look"));
 			Assert.Contains("close-up BookLock", run.Look);
 			run.Do(Closes(3));
 			run.Do("wait 1.2", "press ClearBtn ClearBtnPush", "wait 1");
-			Assert.Contains("Rectangle = rectangle", run.Look);
-			Assert.Equal(9, PlayerPrefs.GetInt("ClearStageNo"));
-			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_9"));
+			run.AssertCleared(9);
 		}
 
 		[Fact]
@@ -65,12 +60,12 @@ namespace Tests {
 			GameRun run = Start();
 			run.Do("tap Book", "tap Tenkey0", "tap Tenkey1", "tap Tenkey2", "wait 1");	// 1 1 1
 			Assert.Equal("st9_btn_1", Sprite("Tenkey0"));
-			Assert.Contains("BookClosed", Shown(run));
+			Assert.Contains("BookClosed", run.Shown);
 			Assert.Contains("Text: line 276", run.Look);
 			run.Do("tap Tenkey0", "tap Tenkey0", "tap Tenkey2", "wait 1.2");	// 2 wraps to 0: 0 1 2
 			Assert.Equal("st9_btn_0", Sprite("Tenkey0"));
 			Assert.Equal("st9_btn_2", Sprite("Tenkey2"));
-			Assert.Contains("BookOpen", Shown(run));
+			Assert.Contains("BookOpen", run.Shown);
 			Assert.Contains("Text: line 270", run.Look);
 		}
 	}

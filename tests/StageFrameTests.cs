@@ -1,10 +1,11 @@
 using UnityEngine;
 using Xunit;
+using static Tests.GameRun;
 
 namespace Tests {
 	// The frame's rules that every stage rests on, played on the frame alone (GM_Base) as scene st1.
 	public class StageFrameTests {
-		const string UI = "press \"UI Root\" ", Close = "press \"UI Root\" TextUnDisp", Boxes = "buttons ItemBox0 ItemBox1 ItemBox2 ItemBox3 ItemBox4 ";
+		const string Boxes = "buttons ItemBox0 ItemBox1 ItemBox2 ItemBox3 ItemBox4 ";
 
 		[Fact]
 		public void TheCutinShowsTheChapterTitleAndOnlyThenTakesTaps(){

@@ -52,13 +52,7 @@ namespace ScenePlayer {
 			Set(f.GM, "Green", green);
 
 			// The answer panel: the input (typed with `press UIInputText Type TEXT`) and its label.
-			GameObject panel = UiSprite("Inputtext", f.UIRoot, "answer", false).gameObject;
-			UILabel label = Label("InputLabel", panel);
-			GameObject input = Obj("UIInputText", panel);
-			Add<TypedInput>(input, "label", label, "target", f.GameManager, "method", "OnAnswerInput");
-			Set(f.GM, "Inputtext", panel);
-			Set(f.GM, "UIInputText", Add<UIInput>(input));
-			Set(f.GM, "InputLabel", label);
+			TypedInput.Panel(f);
 		}
 	}
 }

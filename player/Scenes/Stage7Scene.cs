@@ -20,29 +20,8 @@ namespace ScenePlayer {
 			f.ToolB.GoBtn8.collider2D.enabled = false;
 
 			// The answer panel: the input, its label and the solve button.
-			GameObject panel = UiSprite("Inputtext", f.UIRoot, "answer", false).gameObject;
-			UILabel label = Label("InputLabel", panel);
-			GameObject input = Obj("UIInputText", panel);
-			Add<TypedInput>(input, "label", label, "target", f.GameManager, "method", "OnAnswerInput");
-			Set(f.GM, "Inputtext", panel);
-			Set(f.GM, "UIInputText", Add<UIInput>(input));
-			Set(f.GM, "InputLabel", label);
-			Set(f.GM, "SolveBtn", Button("SolveBtn", panel));
+			Set(f.GM, "SolveBtn", Button("SolveBtn", TypedInput.Panel(f)));
 			Set(f.GM, "st7Choice", UiSprite("st7Choice", f.UIRoot, "choice", false).gameObject);
-		}
-	}
-
-	// NGUI's input as the scene wires it (its change notifies the game manager): what the player types with
-	// `press UIInputText Type TEXT` becomes the input's value and its label's text, and goes to the method.
-	class TypedInput : MonoBehaviour {
-		public UILabel label = null;
-		public GameObject target = null;
-		public string method = null;
-
-		void Type(string text){
-			GetComponent<UIInput>().value = text;
-			label.text = text;
-			target.SendMessage(method, text);
 		}
 	}
 }
