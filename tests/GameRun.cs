@@ -19,7 +19,7 @@ namespace Tests {
 
 		// With frame, the scene is the stage frame alone (GM_Base, no stage of its own) plus what frame adds.
 		public GameRun(string scene, Action<StageFrame> frame = null){
-			Engine.DataPath = Directory.CreateTempSubdirectory("game-run").FullName;
+			Engine.DataPath = Fresh("game-run");
 			Engine.Reset();
 			Log.Clear();
 			LocalServer.Start();
@@ -28,6 +28,13 @@ namespace Tests {
 			if(frame != null) Scenes.Register(scene, () => frame(StageFrame.Create<GM_Base>()));
 			Engine.LoadScene(scene);
 			Engine.Run(0.1f);	// as the player starts
+		}
+
+		// An empty folder of that name under the temp folder (tests run one at a time).
+		public static string Fresh(string name){
+			string folder = Path.Combine(Path.GetTempPath(), name);
+			if(Directory.Exists(folder)) Directory.Delete(folder, true);
+			return Directory.CreateDirectory(folder).FullName;
 		}
 
 		public static GameRun Frame(Action<StageFrame> add = null) => new GameRun("st1", add ?? (f => {}));

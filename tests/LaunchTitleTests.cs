@@ -43,7 +43,7 @@ namespace Tests {
 
 		// The server answers from a new folder holding these files (path under the folder: text).
 		public static void Serve(params (string path, string text)[] files){
-			string folder = Directory.CreateTempSubdirectory("server-data").FullName;
+			string folder = GameRun.Fresh("server-data");
 			foreach(var (path, text) in files){
 				Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(folder, path)));
 				File.WriteAllText(Path.Combine(folder, path), text);
