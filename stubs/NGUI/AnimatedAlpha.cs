@@ -1,6 +1,5 @@
-// Stand-in for NGUI's AnimatedAlpha (state only).
+// Stand-in for NGUI's AnimatedAlpha (the survey pages only look it up).
 using UnityEngine;
 
 public class AnimatedAlpha : MonoBehaviour {
-	public float alpha = 1f;
 }

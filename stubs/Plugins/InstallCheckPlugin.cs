@@ -1,4 +1,4 @@
-// Stand-in for the install-check plug-in's InstallCheckPlugin (the scripts only add it; no app is ever found installed).
+// Stand-in for the install-check plug-in's InstallCheckPlugin (the scripts only add it and never ask it anything).
 using UnityEngine;
 
 public class InstallCheckPlugin : MonoBehaviour {

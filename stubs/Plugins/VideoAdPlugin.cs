@@ -1,5 +1,4 @@
-// Stand-in for the video-ad SDK's Unity plug-in (APUnityPlugin, APUnityPluginSetting): no SDK here; each call is logged
-// as "[VideoAd] ..." and answered with success on the next frame, as the real SDK's messages come back after the call returns.
+// Stand-in for the video-ad SDK's Unity plug-in (APUnityPlugin, APUnityPluginSetting): no SDK here, each call is logged as "[VideoAd] ...".
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -21,7 +20,7 @@ public class APUnityPluginSetting {
 	public const string callbackOnTriggerClickObject = "callbackOnTriggerClickObject";
 	public const string isReceiveEndcardEventNotification = "isReceiveEndcardEventNotification";
 
-	public Dictionary<string, object> param = new Dictionary<string, object>();
+	Dictionary<string, object> param = new Dictionary<string, object>();
 	public void setParam(string key, object value){ param[key] = value; }
 	public string Get(string key){ object v; return param.TryGetValue(key, out v) ? v + "" : ""; }
 }
@@ -76,6 +75,7 @@ public static class APUnityPlugin {
 		return d.TryGetValue(key, out v) ? v : "";
 	}
 
+	// Each call is answered with success on the next frame, as the real SDK's messages come back after the call returns.
 	static void Answer(Action answer){
 		new GameObject("APUnityPlugin answer").AddComponent<APUnityPluginAnswer>().answer = answer;
 	}

@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine's Component, Behaviour, MonoBehaviour and Transform (Unity is not on this machine).
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,14 +12,11 @@ namespace UnityEngine {
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.SendMessage(methodName, value, options);
-		public void SendMessage(string methodName, SendMessageOptions options) => gameObject.SendMessage(methodName, null, options);
+		public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
+		public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
 
 		public Collider2D collider2D => GetComponent<Collider2D>();
 		public Collider collider => GetComponent<Collider>();
-		public Renderer renderer => GetComponent<Renderer>();
 	}
 
 	public class Behaviour : Component {
@@ -28,20 +24,18 @@ namespace UnityEngine {
 	}
 
 	public class MonoBehaviour : Behaviour {
-		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
-		// Finds the method by name (private too), as Unity does; StopCoroutine(name) stops it.
+		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+		// Finds the method by name (private too), as Unity does.
 		public Coroutine StartCoroutine(string methodName, object value = null) {
 			var m = Engine.Method(GetType(), methodName, value != null);
 			if (m == null) {
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
-			return Engine.Invoke(this, m, value) is IEnumerator e ? Engine.StartCoroutine(this, e, methodName) : null;
+			return Engine.Invoke(this, m, value) is IEnumerator e ? Engine.StartCoroutine(this, e) : null;
 		}
-		public void StopCoroutine(string methodName) => Engine.StopCoroutines(r => ReferenceEquals(r.owner, this) && r.name == methodName);
 		// Only stops that very enumerator: a new call of the method is another one and stops nothing.
 		public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(r => ReferenceEquals(r.owner, this) && r.routine == routine);
-		public void StopAllCoroutines() => Engine.StopCoroutines(r => ReferenceEquals(r.owner, this));
 	}
 
 	// No rotation or scale math: position is the parent's position plus localPosition.

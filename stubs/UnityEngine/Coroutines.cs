@@ -1,21 +1,18 @@
-// Stand-in for UnityEngine's coroutine types: Coroutine, YieldInstruction, WaitForSeconds, WaitForEndOfFrame (Unity is not on this machine).
+// Stand-in for UnityEngine's coroutine types: Coroutine, WaitForSeconds, WaitForEndOfFrame (Unity is not on this machine).
 using System.Collections;
 
 namespace UnityEngine {
-	public class YieldInstruction {}
-
-	public sealed class WaitForSeconds : YieldInstruction {
+	public sealed class WaitForSeconds {
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction {}
+	public sealed class WaitForEndOfFrame {}
 
 	// A running coroutine; the Engine resumes it once what it waits for is over.
-	public sealed class Coroutine : YieldInstruction {
+	public sealed class Coroutine {
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string name;
 		internal object wait;
 		internal double until;
 		internal int stepped;

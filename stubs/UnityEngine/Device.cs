@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine's Screen, Handheld and GUIStyle: state only, no display (Unity is not on this machine).
 namespace UnityEngine {
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
-	public enum AndroidActivityIndicatorStyle { DontShow = -1, Large = 0, InversedLarge = 1, Small = 2, InversedSmall = 3 }
+	public enum ScreenOrientation { Portrait, AutoRotation }
+	public enum AndroidActivityIndicatorStyle { DontShow, Small }
 
 	public static class Screen {
 		public static int width => 640;

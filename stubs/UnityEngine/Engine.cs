@@ -42,7 +42,7 @@ namespace UnityEngine {
 
 		public static void RegisterScene(string name, Action build) => scenes[name] = build;
 
-		// Destroys every object (but those kept with DontDestroyOnLoad), builds the scene, then wakes it.
+		// Destroys every object, builds the scene, then wakes it.
 		public static void LoadScene(string name) {
 			pendingLevel = null;
 			if (!scenes.TryGetValue(name, out var build)) {
@@ -50,7 +50,7 @@ namespace UnityEngine {
 				return;
 			}
 			foreach (var go in objects.ToArray())
-				if (!go.destroyed && !go.keep && go.transform.parent == null) Kill(go, true);
+				if (!go.destroyed && go.transform.parent == null) Kill(go, true);
 			destroys.RemoveAll(d => !d.obj);
 			level = name;
 			levelStart = now;
@@ -159,12 +159,12 @@ namespace UnityEngine {
 		}
 
 		// The first step runs at once, as in Unity.
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name) {
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine) {
 			if (!owner.gameObject.activeInHierarchy) {
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var r = new Coroutine { owner = owner, routine = routine, name = name };
+			var r = new Coroutine { owner = owner, routine = routine };
 			coroutines.Add(r);
 			Step(r);
 			return r;
@@ -192,7 +192,7 @@ namespace UnityEngine {
 				return;
 			}
 			object y = r.routine.Current;
-			if (y is IEnumerator e && y is not WWW) y = r.owner.StartCoroutine(e);
+			if (y is IEnumerator e) y = r.owner.StartCoroutine(e);
 			if (y is Coroutine c && !c.done) c.waiter = r;
 			if (y is WaitForSeconds w) r.until = now + w.seconds;
 			r.wait = y;
@@ -205,7 +205,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum LogType { Error, Assert, Warning, Log, Exception }
+	public enum LogType { Error, Warning, Log, Exception }
 
 	public static class Debug {
 		public static void Log(object message) => Engine.Write(LogType.Log, message + "");
@@ -216,8 +216,6 @@ namespace UnityEngine {
 
 	// Game time: the player advances frames of Engine.FrameTime.
 	public static class Time {
-		public static float time => (float)Engine.now;
-		public static float deltaTime => Engine.FrameTime;
 		public static float timeSinceLevelLoad => (float)(Engine.now - Engine.levelStart);
 	}
 

@@ -6,7 +6,6 @@ using System.Linq;
 namespace UnityEngine {
 	public sealed class GameObject : Object {
 		internal List<Component> components = new List<Component>();
-		internal bool keep;
 		public Transform transform { get; }
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
@@ -37,16 +36,16 @@ namespace UnityEngine {
 		}
 		public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-		// The object and its descendants; inactive ones only when asked.
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) {
+		// The object and its active descendants.
+		public T[] GetComponentsInChildren<T>() {
 			var list = new List<T>();
-			Collect(list, includeInactive);
+			Collect(list);
 			return list.ToArray();
 		}
-		void Collect<T>(List<T> list, bool all) {
-			if (!all && !activeInHierarchy) return;
+		void Collect<T>(List<T> list) {
+			if (!activeInHierarchy) return;
 			list.AddRange(components.OfType<T>());
-			foreach (var t in transform.children) t.gameObject.Collect(list, all);
+			foreach (var t in transform.children) t.gameObject.Collect(list);
 		}
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
@@ -62,9 +61,10 @@ namespace UnityEngine {
 		public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
 		public static GameObject FindGameObjectWithTag(string tag) => Engine.objects.FirstOrDefault(o => o.tag == tag && o.activeInHierarchy);
 
-		// Calls the method on every script of the object; an inactive object gets nothing.
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
-			if (!this || !activeInHierarchy) return;
+		// Calls the method on every script of the object; an inactive object gets nothing, a destroyed one throws as in Unity.
+		public void SendMessage(string methodName, object value = null) {
+			if (!this) throw new NullReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
+			if (!activeInHierarchy) return;
 			bool received = false;
 			foreach (var c in components.ToArray()) {
 				var m = c is MonoBehaviour ? Engine.Method(c.GetType(), methodName, value != null) : null;
@@ -73,9 +73,8 @@ namespace UnityEngine {
 				// A method returning IEnumerator runs as a coroutine, as in Unity.
 				if (Engine.Invoke(c, m, value) is System.Collections.IEnumerator e) ((MonoBehaviour)c).StartCoroutine(e);
 			}
-			if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+			if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 
 		public Collider2D collider2D => GetComponent<Collider2D>();
 		public Collider collider => GetComponent<Collider>();

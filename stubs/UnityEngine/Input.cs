@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's Input: one mouse button set by the player through Engine.SetMouse, which is also the one finger touching (Unity is not on this machine).
 namespace UnityEngine {
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 
 	public struct Touch {
 		public Vector2 position { get; set; }

@@ -25,10 +25,6 @@ namespace UnityEngine {
 			if (obj) Engine.destroys.Add((obj, Engine.now + t));
 		}
 		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
-		public static void DontDestroyOnLoad(Object obj) {
-			var go = obj as GameObject ?? (obj as Component)?.gameObject;
-			if (go != null) go.keep = true;
-		}
 
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 		public static Object FindObjectOfType(Type type) {
@@ -37,19 +33,16 @@ namespace UnityEngine {
 			return null;
 		}
 
-		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-		// Deep copy of a GameObject (or a component's GameObject) and its children; references that
-		// point inside the copied hierarchy are pointed at the copies.
-		public static Object Instantiate(Object original) {
-			if (original is ScriptableObject) return (Object)original.MemberwiseClone();
-			var src = original as GameObject ?? ((Component)original).gameObject;
+		// Deep copy of a GameObject and its children; references that point inside the copied
+		// hierarchy are pointed at the copies.
+		public static GameObject Instantiate(GameObject original) {
 			var map = new Dictionary<Object, Object>();
-			var copy = Clone(src, null, map);
+			var copy = Clone(original, null, map);
 			copy.name += "(Clone)";
-			copy.transform.localPosition = src.transform.position;
+			copy.transform.localPosition = original.transform.position;
 			foreach (var c in map.Values.OfType<Component>().ToList()) Remap(c, map);
 			Engine.AwakeTree(copy);
-			return map[original];
+			return copy;
 		}
 
 		static GameObject Clone(GameObject src, Transform parent, Dictionary<Object, Object> map) {
@@ -110,6 +103,4 @@ namespace UnityEngine {
 				}
 		}
 	}
-
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

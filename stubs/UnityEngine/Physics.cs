@@ -15,15 +15,11 @@ namespace UnityEngine {
 
 	public struct RaycastHit {
 		public Collider collider;
-		public Vector3 point;
-		public float distance;
 		public Transform transform => collider == null ? null : collider.transform;
 	}
 
 	public struct RaycastHit2D {
 		public Collider2D collider;
-		public Vector2 point;
-		public float distance;
 		public Transform transform => collider == null ? null : collider.transform;
 		public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
 	}
@@ -33,14 +29,12 @@ namespace UnityEngine {
 	}
 
 	public class BoxCollider : Collider {
-		public Vector3 center;
 		public Vector3 size = Vector3.one;
 	}
 
 	public class Collider2D : Behaviour {}
 
 	public class BoxCollider2D : Collider2D {
-		public Vector2 center;
 		public Vector2 size = Vector2.one;
 	}
 
@@ -51,11 +45,11 @@ namespace UnityEngine {
 			float best = float.PositiveInfinity;
 			foreach (BoxCollider box in Colliders<BoxCollider>(Physics2D.DefaultRaycastLayers)) {
 				if (!box.enabled) continue;
-				Vector3 c = box.transform.position + box.center;
+				Vector3 c = box.transform.position;
 				float t = Hit(new[] { ray.origin.x, ray.origin.y, ray.origin.z }, new[] { ray.direction.x, ray.direction.y, ray.direction.z }, new[] { c.x, c.y, c.z }, new[] { box.size.x, box.size.y, box.size.z });
 				if (t >= 0 && t <= distance && t < best) {
 					best = t;
-					hit = new RaycastHit { collider = box, distance = t, point = ray.origin + ray.direction * t };
+					hit = new RaycastHit { collider = box };
 				}
 			}
 			return hit.collider != null;
@@ -104,7 +98,7 @@ namespace UnityEngine {
 				float t = Hit(box, origin, direction);
 				if (t >= 0 && t <= distance && t <= best) {
 					best = t;
-					hit = new RaycastHit2D { collider = box, distance = t, point = new Vector2(origin.x + direction.x * t, origin.y + direction.y * t) };
+					hit = new RaycastHit2D { collider = box };
 				}
 			}
 			return hit;
@@ -117,7 +111,7 @@ namespace UnityEngine {
 
 		static float Hit(BoxCollider2D box, Vector2 origin, Vector2 dir){
 			Vector3 p = box.transform.position;
-			return Physics.Hit(new[] { origin.x, origin.y }, new[] { dir.x, dir.y }, new[] { p.x + box.center.x, p.y + box.center.y }, new[] { box.size.x, box.size.y });
+			return Physics.Hit(new[] { origin.x, origin.y }, new[] { dir.x, dir.y }, new[] { p.x, p.y }, new[] { box.size.x, box.size.y });
 		}
 	}
 }

@@ -25,7 +25,6 @@ namespace UnityEngine {
 		static void Set(string key, string type, string value){ Data[key] = new[] { type, value }; Save(); }
 
 		public static int GetInt(string key, int defaultValue = 0){ string v = Get(key, "i"); return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture); }
-		public static float GetFloat(string key, float defaultValue = 0){ string v = Get(key, "f"); return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture); }
 		public static string GetString(string key, string defaultValue = ""){ return Get(key, "s") ?? defaultValue; }
 		public static void SetInt(string key, int value) => Set(key, "i", value.ToString(CultureInfo.InvariantCulture));
 		public static void SetFloat(string key, float value) => Set(key, "f", value.ToString("R", CultureInfo.InvariantCulture));

@@ -4,7 +4,7 @@ using System.IO.Compression;
 
 namespace UnityEngine {
 	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
-	public enum FilterMode { Point, Bilinear, Trilinear }
+	public enum FilterMode { Bilinear }
 	public enum TextureWrapMode { Repeat, Clamp }
 
 	public class Texture : Object {
