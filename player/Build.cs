@@ -10,6 +10,8 @@ namespace ScenePlayer {
 		public const int TapLayer = 8, UILayer = 5;
 		// The screen's centre: the current room, the close-ups and the toolbars sit around it.
 		public static readonly Vector3 Centre = new Vector3(320, 568, 0);
+		// White at alpha 0: where the scripts' fade-ins start.
+		public static readonly Color Unseen = new Color(1, 1, 1, 0);
 		static int spots;
 
 		// Called before each scene is built, so the spots start again.
@@ -69,9 +71,14 @@ namespace ScenePlayer {
 			return Add<GimmicEventBase>(Tappable(name, parent, collider, active), "UpObj", upObj);
 		}
 
-		// An NGUI button: its own spot, a collider on the UI layer. The player presses it with `press`.
-		public static GameObject Button(string name, GameObject parent, bool active = true){
-			GameObject go = Tappable(name, parent, true, active);
+		// An event that is also a sprite (shown or not); with upObj, a tap also opens that close-up.
+		public static SpriteRenderer SpriteEvent(string name, GameObject parent, GameObject upObj = null, bool shown = true, bool collider = true){
+			return Add<SpriteRenderer>(Event(name, parent, upObj, collider).gameObject, "enabled", shown);
+		}
+
+		// An NGUI button: its own spot, a collider (on or off) on the UI layer. The player presses it with `press`.
+		public static GameObject Button(string name, GameObject parent, bool active = true, bool collider = true){
+			GameObject go = Tappable(name, parent, collider, active);
 			go.layer = UILayer;
 			return go;
 		}

@@ -1,4 +1,4 @@
-// Registers a builder for every scene: the [Scene] classes under Scenes/, and an empty scene for those not built yet.
+// Registers a builder for every scene: the [Scene] classes under Scenes/.
 using System;
 using System.Reflection;
 using UnityEngine;
@@ -11,13 +11,7 @@ namespace ScenePlayer {
 	}
 
 	public static class Scenes {
-		// Every scene the game loads.
-		static readonly string[] Names = { "Opening", "Title", "StageSelect", "Ghost", "GameOver", "Result", "st1_1",
-			"st1", "st2", "st3", "st4", "st5", "st6", "st7", "st8", "st9", "st10", "st11" };
-
 		public static void RegisterAll(){
-			foreach(string name in Names)
-				Engine.RegisterScene(name, () => Debug.Log("[Scene] " + name + " (no builder)"));
 			foreach(Type type in typeof(Scenes).Assembly.GetTypes()){
 				SceneAttribute scene = type.GetCustomAttribute<SceneAttribute>();
 				if(scene == null) continue;

@@ -1,7 +1,6 @@
 // The game over (GameOver): the fade, the blood, the logo, the hand and its fill, then the buttons to Title and to
 // the stage select, live once they have faded in.
 using System.Linq;
-using UnityEngine;
 using static ScenePlayer.Build;
 
 namespace ScenePlayer {
@@ -14,7 +13,7 @@ namespace ScenePlayer {
 			var obj = Obj("Obj", ui, active: false);
 			var hand = new[] { Add<UI2DSprite>(Obj("Hand", obj)), Add<UI2DSprite>(Obj("HandFill", obj), "fillAmount", 0.4f) };
 			var buttons = new[] { Menu.Btn("TitleBtn", obj, ui, "SelectSecene", "Title", false), Menu.Btn("StageSelectBtn", obj, ui, "SelectSecene", "StageSelect", false) }
-				.Select(b => Add<UI2DSprite>(b, "color", new Color(1, 1, 1, 0))).ToArray();
+				.Select(b => Add<UI2DSprite>(b, "color", Unseen)).ToArray();
 			Add<GameOver>(ui, "FeadOutBG", Menu.Fade(ui), "Obj", obj, "Logo", logo, "Blooad", blood, "Hand", hand,
 				"Bottons", buttons, "Toolbar_B", Add<UIAnchor>(Obj("Toolbar_B", ui)));
 		}

@@ -30,8 +30,7 @@ namespace ScenePlayer {
 
 		// A button at its own spot that sends method(arg) to target when pressed: `press NAME OnClick`.
 		public static GameObject Btn(string name, GameObject parent, GameObject target, string method, string arg = null, bool live = true, bool active = true){
-			GameObject go = Button(name, parent, active);
-			go.collider2D.enabled = live;
+			GameObject go = Button(name, parent, active, live);
 			Add<Click>(go, "target", target, "method", method, "arg", arg);
 			return go;
 		}

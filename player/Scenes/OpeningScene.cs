@@ -1,4 +1,4 @@
-// The first scene (Opening): the logo behind a black fade, the settings download (LoadXml) and the install check
+// The first scene (Opening): a black fade, the settings download (LoadXml) and the install check
 // (InstalCheck, which opens the access page in a web view); after the fades it loads Title.
 using static ScenePlayer.Build;
 
@@ -7,7 +7,6 @@ namespace ScenePlayer {
 	static class OpeningScene {
 		public static void Build(){
 			var ui = Menu.Root(false);
-			UiSprite("Logo", ui, "opening_logo");
 			Add<Opening>(ui, "FeadOutBG", Menu.Fade(ui));
 			Add<LoadXml>(Obj("LoadXml"));
 			Add<InstalCheck>(Obj("InstalCheck"));

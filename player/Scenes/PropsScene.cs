@@ -15,57 +15,41 @@ namespace ScenePlayer {
 		}
 
 		public static void Build(){
-			GameObject gm = Obj("GameManager", tag: "GameManager");
-			Add<NoStage>(gm);
-			Add<Camera>(Obj("View Camera"));
-			// With no cut-in to end, taps are taken at once.
-			Add<InputEventTrigger>(Obj("Input", tag: "Input"), "taplayers", (LayerMask)(1 << TapLayer)).InitEnd();
-
 			// The room is BG0; the bottom toolbar looks up all thirteen room tags.
-			GameObject stage = Obj("StageGroup", tag: "StageGroup");
-			StageGroup stageGroup = Add<StageGroup>(stage);
-			for(int i = 0; i < 13; i++) Obj("BG" + i, stage, "BG" + i, Centre.x + 2000 * i, Centre.y);
-			GameObject room = stage.transform.GetChild(0).gameObject;
-			Add<ObjGroup>(room);
-			GameObject gimmic = Obj("GimmicGroup", null, "GimmicGroup", Centre.x, Centre.y);
-			GimmicGroup gimmicGroup = Add<GimmicGroup>(gimmic);
-			Add<GimmicItemGroup>(Obj("GimmicItemGroup", null, "GimmicItemGroup", Centre.x, Centre.y));
+			StageFrame f = StageFrame.Bare<NoStage>();
+			// With no cut-in to end, taps are taken at once.
+			GameObject.Find("Input").GetComponent<InputEventTrigger>().InitEnd();
 
 			// Room events; those with props or deeper views open a close-up, the rest are plain views with none here.
 			GameObject CloseUp(string name, string of){
-				GameObject go = Obj(name, gimmic);
-				Add<ObjGroup>(go);
-				Event(of, room, go);
+				GameObject go = f.CloseUp(name);
+				f.Event(of, 0, go);
 				return go;
 			}
 			GameObject chair = CloseUp("ChairUp", "Chair"), table = CloseUp("TableUp", "Table"), sink = CloseUp("SinkUp", "Sink"),
 				toilet = CloseUp("ToiletUp", "Toilet"), tank = CloseUp("TankUp", "Tank"), bed = CloseUp("BedUp", "Bed_B"), hole = CloseUp("HoleUp", "Hole");
-			foreach(string name in new[] { "Trush", "Pipe", "Window", "Bed_T", "Pillow", "Poster" }) Event(name, room);
+			foreach(string name in new[] { "Trush", "Pipe", "Window", "Bed_T", "Pillow", "Poster" }) f.Event(name, 0);
 			Event("Chair2", chair);
 			foreach(string name in new[] { "TableCenter", "TableLeft", "TableRight", "TableTop" }) Event(name, table);
 
 			SpriteRenderer Shown(GameObject go, float alpha = 1) => Add<SpriteRenderer>(go, "color", new Color(1, 1, 1, alpha));
-			Add<GameManager>(gm, "gimmic_group", gimmicGroup, "stage_group", stageGroup,
+			Add<GameManager>(f.GameManager, "gimmic_group", f.GimmicGroup, "stage_group", f.StageGroup,
 				"sink_tap", Event("Tap", sink).gameObject, "sink_cap", new[] { Event("Cap0", sink).gameObject, Event("Cap1", sink).gameObject },
 				"sink_water", Shown(Obj("SinkWater", sink)).gameObject, "sink_cap_sprite", Shown(Obj("Basin", sink), 0),
 				"toilet_code", Event("Code", toilet).gameObject, "toilet_cover", new[] { Event("Cover0", toilet).gameObject, Event("Cover1", toilet).gameObject },
 				"toilet_water", new[] { Shown(Obj("ToiletWater0", toilet)), Shown(Obj("ToiletWater1", toilet), 0) },
 				"tank_cover", Event("TankCover", tank).gameObject,
 				"bed_sheets", new[] { Shown(Event("Sheet0", bed).gameObject), Shown(Event("Sheet1", bed).gameObject) },
-				"bed_pillow", room.transform.FindChild("Pillow").gameObject,
+				"bed_pillow", f.Rooms[0].transform.FindChild("Pillow").gameObject,
 				"hole", Shown(Obj("HoleOpen", hole)).gameObject, "hole_cover", Event("HoleCover", hole).gameObject);
 
 			// The bottom toolbar hides its arrows while a close-up is open and shows the close button (GimmicUnDisp).
-			GameObject ui = Obj("UI Root", null, null, Centre.x, Centre.y);
-			Obj("UpCollider", ui, "UpCollider");
-			Obj("FeadCollider", ui, "FeadCollider");
-			UiSprite("FeadBG", ui, "black").tag = "FeadBG";
-			GameObject b = Obj("Toolbar_B", ui, "Toolbar_B");
+			GameObject b = Obj("Toolbar_B", f.UIRoot, "Toolbar_B");
 			Add<UIAnchor>(b);
 			NGUI_Toolbar_B toolB = Add<NGUI_Toolbar_B>(b, "Text", Label("Text", b, "", false));
-			foreach(string name in new[] { "LeftBtn", "RightBtn", "BottomBtn", "GoBtn1", "GoBtn3", "GoBtn5", "GoBtn6", "GoBtn8", "GoBtn9", "GoBtn10", "GoBtn11", "GoBtn12", "UpCloseBtn" })
+			foreach(string name in StageFrame.Arrows.Append("UpCloseBtn"))
 				Set(toolB, name, Button(name, b, false));
-			Add<NGUIManager>(ui, "toolB", toolB);
+			Add<NGUIManager>(f.UIRoot, "toolB", toolB);
 		}
 	}
 }

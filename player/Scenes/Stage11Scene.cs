@@ -9,15 +9,14 @@ namespace ScenePlayer {
 	static class Stage11Scene {
 		public static void Build(){
 			StageFrame f = StageFrame.Create<GM_St11>();
-			Color clear = new Color(1, 1, 1, 0);
 			GameObject roof = f.Rooms[12], ui = f.UIRoot;
 
 			// The rain over the roof stops at the true ending (RainBg1 turns opaque); the ending pictures wait hidden.
-			Set(f.GM, "RainBg", new[] { Sprite("RainBg0", roof), Add<SpriteRenderer>(Obj("RainBg1", roof), "color", clear) });
+			Set(f.GM, "RainBg", new[] { Sprite("RainBg0", roof), Add<SpriteRenderer>(Obj("RainBg1", roof), "color", Unseen) });
 			Set(f.GM, "ResultBg", Enumerable.Range(0, 3).Select(i => Sprite("ResultBg" + i, roof, true, false)).ToArray());
 			// The ghost is the event itself: transparent and untappable until it has faded in.
 			SpriteRenderer ghost = f.SpriteEvent("Ghost", 12, true, false);
-			Set(ghost, "color", clear);
+			Set(ghost, "color", Unseen);
 			Set(f.GM, "Ghost", ghost);
 			// Scrap 1 (Item0) and the phone turn up on the roof; scraps 2-5 lie in the map room (2) and the photo room (1).
 			int[] rooms = { 12, 2, 2, 1, 1 };
@@ -25,7 +24,7 @@ namespace ScenePlayer {
 			Set(f.GM, "Phone", f.Event("Phone", 12).gameObject);
 			foreach(string item in new[] { "itembox_paper1_up", "itembox_paper2_up", "itembox_paper3_up", "itembox_paper4_up", "itembox_paper5_up", "itembox_paper" })
 				f.ItemCloseUp(item);
-			Set(f.GM, "DummyBottomBtn", f.Dummy("DummyBottomBtn", f.ToolB.BottomBtn));
+			f.Dummy("DummyBottomBtn", f.ToolB.BottomBtn);
 
 			// The camera looks down from the roof at bad ending 0; its clip's event calls CameraMove.AnimationEnd,
 			// which relays to the GM. No clip runs here: the player fires it with `press "View Camera" AnimationEnd`.
@@ -40,14 +39,10 @@ namespace ScenePlayer {
 			Set(f.GM, "st11Choice2", Add<UI2DSprite>(choices[2]));
 
 			// The ending screens: pictures, texts and the end buttons (home, retry), transparent, the buttons off.
-			Set(f.GM, "True", new[] { Add<UI2DSprite>(Obj("True0", ui), "color", clear) });
-			Set(f.GM, "Bad", Enumerable.Range(0, 3).Select(i => Add<UI2DSprite>(Obj("Bad" + i, ui), "color", clear)).ToArray());
-			Set(f.GM, "UIButttons", new[] { "HomeBtn", "RetryBtn" }.Select(n => {
-				GameObject b = Button(n, ui);
-				b.collider2D.enabled = false;
-				return Add<UI2DSprite>(b, "color", clear);
-			}).ToArray());
-			Set(f.GM, "TrueText", Add<UILabel>(Obj("TrueText", ui), "color", clear));
+			Set(f.GM, "True", new[] { Add<UI2DSprite>(Obj("True0", ui), "color", Unseen) });
+			Set(f.GM, "Bad", Enumerable.Range(0, 3).Select(i => Add<UI2DSprite>(Obj("Bad" + i, ui), "color", Unseen)).ToArray());
+			Set(f.GM, "UIButttons", new[] { "HomeBtn", "RetryBtn" }.Select(n => Add<UI2DSprite>(Button(n, ui, true, false), "color", Unseen)).ToArray());
+			Set(f.GM, "TrueText", Add<UILabel>(Obj("TrueText", ui), "color", Unseen));
 			Set(f.GM, "TrueText1", Label("TrueText1", ui));
 			Set(f.GM, "TrueText2", Label("TrueText2", ui));
 			Set(f.GM, "BadText", Label("BadText", ui, "", false));

@@ -11,7 +11,7 @@ namespace ScenePlayer {
 			Sprite("NightBg", f.Rooms[0]);
 			Sprite("LunchBg", f.Rooms[0]);
 			Set(f.GM, "Ghost", Sprite("Ghost", f.Rooms[0], false));
-			Set(f.GM, "RightDummyBtn", f.Dummy("RightDummyBtn", f.ToolB.RightBtn));
+			f.Dummy("RightDummyBtn", f.ToolB.RightBtn);
 			Set(f.GM, "TutoArrow", Enumerable.Range(0, 3).Select(i => Add<Animation>(UiSprite("TutoArrow" + i, f.UIRoot, "tutoarrow", false).gameObject)).ToArray());
 		}
 	}

@@ -12,7 +12,7 @@ namespace ScenePlayer {
 			GameObject lightSwitch = f.GimmicItemGroup.transform.FindChild("itembox_flashlight").FindChild("Light").gameObject;
 			Set(f.GM, "Light", new[] { f.GM.Light[0], f.GM.Light[1], lightSwitch });
 			f.ItemCloseUp("itembox_class-diary_up");
-			Set(f.GM, "RightDummyBtn", f.Dummy("RightDummyBtn", f.ToolB.RightBtn));
+			f.Dummy("RightDummyBtn", f.ToolB.RightBtn);
 			// The flashlight lies hidden in room 1 until the ghost's first approach; the diary lies beside it.
 			Set(f.GM, "Item", new[] { f.SpriteEvent("Item0", 1, false, false).gameObject, f.SpriteEvent("Item1", 1, true).gameObject });
 			GameObject ghost = f.SpriteEvent("Ghost", 1, true).gameObject;

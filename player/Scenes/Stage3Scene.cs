@@ -13,7 +13,7 @@ namespace ScenePlayer {
 			Set(f.GM, "Light", new[] { f.GM.Light[0], f.GM.Light[1], Sprite("LightBright", flashlight, true, false).gameObject });
 			f.ItemCloseUp("itembox_battery");
 			Set(f.GM, "TutoArrow", Enumerable.Range(0, 2).Select(i => Add<Animation>(UiSprite("TutoArrow" + i, f.UIRoot, "tutoarrow", false).gameObject)).ToArray());
-			Set(f.GM, "RightDummyBtn", f.Dummy("RightDummyBtn", f.ToolB.RightBtn));
+			f.Dummy("RightDummyBtn", f.ToolB.RightBtn);
 			Set(f.GM, "Item", new[] { f.SpriteEvent("Item0", 0, true).gameObject });
 			// The ghost waits in room 1; GhostVanish fades it and its smile (its first child mesh).
 			GameObject ghost = f.Event("Ghost", 1).gameObject;

@@ -28,7 +28,7 @@ namespace ScenePlayer {
 
 			// The padlock, behind the curtain (sprite and collider off), opens the dials' close-up.
 			GameObject tenkey = f.CloseUp("Tenkey");
-			Set(f.GM, "Lock", Add<SpriteRenderer>(f.Event("Lock", 5, tenkey, false).gameObject, "enabled", false));
+			Set(f.GM, "Lock", SpriteEvent("Lock", room, tenkey, false, false));
 			Set(f.GM, "TenkeyNo", Enumerable.Range(0, 3).Select(i => Add<tk2dSprite>(Event("No" + i, tenkey).gameObject, "spriteName", "st5_number0")).ToArray());
 
 			// The first-aid kit: a phial, a phial and a bandage to pick up; used on the kit they show in it.
@@ -39,7 +39,7 @@ namespace ScenePlayer {
 			Set(f.GM, "Item", Enumerable.Range(0, 3).Select(i => f.SpriteEvent("Item" + i, 5, true)).ToArray());
 			f.ItemCloseUp("itembox_key");
 
-			Set(f.GM, "DummyBottomBtn", f.Dummy("DummyBottomBtn", f.ToolB.BottomBtn));
+			f.Dummy("DummyBottomBtn", f.ToolB.BottomBtn);
 		}
 	}
 }

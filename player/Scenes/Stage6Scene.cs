@@ -13,9 +13,9 @@ namespace ScenePlayer {
 
 			// The ghost in the care room (5): tappable only once it has faded in; its hand fades with it.
 			SpriteRenderer ghost = f.SpriteEvent("Ghost", 5, true, false);
-			Set(ghost, "color", new Color(1, 1, 1, 0));
+			Set(ghost, "color", Unseen);
 			Set(f.GM, "CareRoomGhost", ghost);
-			Set(f.GM, "CareRoomGhostHand0", Add<SpriteRenderer>(Obj("GhostHand", ghost.gameObject), "color", new Color(1, 1, 1, 0)));
+			Set(f.GM, "CareRoomGhostHand0", Add<SpriteRenderer>(Obj("GhostHand", ghost.gameObject), "color", Unseen));
 
 			// Glue and fragments 1-4 lie about the rooms, fragment 3 in the gymnasium (7), behind the key door.
 			int[] rooms = { 8, 9, 10, 7, 3 };
@@ -25,10 +25,10 @@ namespace ScenePlayer {
 			// fragments go on (Mirror1) and the fragments once placed.
 			GameObject mirror = f.CloseUp("MirrorUp");
 			Set(f.GM, "MirrorCover", f.Event("MirrorCover", 4, mirror).gameObject);
-			Set(f.GM, "Mirror", new[] { ScenePlayer.Build.Event("Mirror0", mirror).gameObject, ScenePlayer.Build.Event("Mirror1", mirror).gameObject });
+			Set(f.GM, "Mirror", new[] { Event("Mirror0", mirror).gameObject, Event("Mirror1", mirror).gameObject });
 			Set(f.GM, "Fragment", Enumerable.Range(1, 4).Select(i => Sprite("Fragment" + i, mirror, true, false).gameObject).ToArray());
 			// The finished mirror is glued in its item close-up; the other items have theirs.
-			ScenePlayer.Build.Event("Mirror2", f.ItemCloseUp("itembox_mirror"));
+			Event("Mirror2", f.ItemCloseUp("itembox_mirror"));
 			foreach(string item in new[] { "itembox_glue", "itembox_key", "itembox_fragment1", "itembox_fragment2", "itembox_fragment3", "itembox_fragment4" })
 				f.ItemCloseUp(item);
 

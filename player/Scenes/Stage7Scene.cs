@@ -9,12 +9,12 @@ namespace ScenePlayer {
 			StageFrame f = StageFrame.Create<GM_St7>();
 			// The classroom (room 1): the ghost, unseen and untappable until it fades in, and the hint.
 			SpriteRenderer ghost = f.SpriteEvent("Ghost", 1, true, false);
-			ghost.color = new Color(1, 1, 1, 0);
+			ghost.color = Unseen;
 			Set(f.GM, "ClassRoomGhost", ghost);
 			Set(f.GM, "Hint", f.Event("Hint", 1).gameObject);
 			// The cleaning lockers (room 8): a letter in each, seen and tappable only with its door open, and one standing free.
 			Set(f.GM, "Item", new[] { f.SpriteEvent("Item0", 8, false, false), f.SpriteEvent("Item1", 8, false, false), f.SpriteEvent("Item2", 8, true) });
-			Set(f.GM, "RightDummyBtn", f.Dummy("RightDummyBtn", f.ToolB.RightBtn));
+			f.Dummy("RightDummyBtn", f.ToolB.RightBtn);
 			// The lockers' room stays locked until the riddle is answered: its arrow dimmed and off.
 			Add<UISprite>(f.ToolB.GoBtn8, "color", new Color(0.5f, 0.5f, 0.5f, 1));
 			f.ToolB.GoBtn8.collider2D.enabled = false;

@@ -16,7 +16,7 @@ namespace ScenePlayer {
 			GameObject lockUp = f.CloseUp("BookLock");
 			GameObject book = f.Event("Book", 10, lockUp).gameObject;
 			Set(f.GM, "Book", new[] { book, Sprite("BookClosed", lockUp).gameObject, Sprite("BookOpen", lockUp, true, false).gameObject });
-			Set(f.GM, "Tenkey", Enumerable.Range(0, 3).Select(i => Add<tk2dSprite>(ScenePlayer.Build.Event("Tenkey" + i, lockUp).gameObject, "spriteName", "st9_btn_0")).ToArray());
+			Set(f.GM, "Tenkey", Enumerable.Range(0, 3).Select(i => Add<tk2dSprite>(Event("Tenkey" + i, lockUp).gameObject, "spriteName", "st9_btn_0")).ToArray());
 			Set(f.GM, "ToiletBG", Sprite("ToiletBG", f.Rooms[3], true, false).gameObject);
 			// The arrow into the book room stays locked (no collider, faded) until the toilet flashback is over.
 			Add<UISprite>(f.ToolB.GoBtn10, "color", new Color(1, 1, 1, 0.5f));

@@ -10,17 +10,19 @@ namespace ScenePlayer {
 		public GM_Base GM;
 		public GameObject[] Rooms = new GameObject[13];	// BG0..BG12: room N's events move with it
 		public NGUI_Toolbar_B ToolB;
-		public NGUI_Toolbar_T ToolT;
 
+		// The bottom toolbar's arrows.
+		public static readonly string[] Arrows = { "LeftBtn", "RightBtn", "BottomBtn",
+			"GoBtn1", "GoBtn3", "GoBtn5", "GoBtn6", "GoBtn8", "GoBtn9", "GoBtn10", "GoBtn11", "GoBtn12" };
 		// Rooms of GM_Base's floating ghosts Ghost5..Ghost10, from the arrows that roll them.
 		static readonly int[] GhostRooms = { 3, 7, 8, 6, 10, 9 };
 
-		public static StageFrame Create<TGM>() where TGM : GM_Base {
+		// What the st1_1 props need of the frame too: the GM (tag GameManager), the view camera, the input (taps on the
+		// tap layer), the rooms and groups, and the UI root with the colliders and the fade found by tag.
+		public static StageFrame Bare<TGM>() where TGM : GM_Base {
 			StageFrame f = new StageFrame();
 			f.GameManager = Obj("GameManager", tag: "GameManager");
 			f.GM = Add<TGM>(f.GameManager);
-			Add<AdManager>(Obj("AdManager"));
-			Add<SavetoSaver>(Obj("SavetoSaver"));
 			Add<Camera>(Obj("View Camera"));
 			Add<InputEventTrigger>(Obj("Input", tag: "Input"), "taplayers", (LayerMask)(1 << TapLayer));
 
@@ -36,6 +38,18 @@ namespace ScenePlayer {
 			f.GimmicItemGroup = Obj("GimmicItemGroup", null, "GimmicItemGroup", Centre.x, Centre.y);
 			Add<GimmicItemGroup>(f.GimmicItemGroup);
 
+			f.UIRoot = Obj("UI Root", null, null, Centre.x, Centre.y);
+			Obj("UpCollider", f.UIRoot, "UpCollider");
+			Obj("FeadCollider", f.UIRoot, "FeadCollider");
+			UiSprite("FeadBG", f.UIRoot, "black").tag = "FeadBG";
+			return f;
+		}
+
+		public static StageFrame Create<TGM>() where TGM : GM_Base {
+			StageFrame f = Bare<TGM>();
+			Add<AdManager>(Obj("AdManager"));
+			Add<SavetoSaver>(Obj("SavetoSaver"));
+
 			// GM_Base's gimmicks: curtains, lockers, gymnasium door, floating ghosts, the flashlight's switch.
 			f.SpriteEvent("BG0Curtain", 0, false);
 			f.SpriteEvent("Curtain_Close", 5, true);
@@ -43,19 +57,14 @@ namespace ScenePlayer {
 			f.SpriteEvent("Curtain_Open1", 5, true);
 			Add<ButtonTweenScale>(f.Event("GymnasiumDoor", 6).gameObject);
 			for(int i = 0; i < 2; i++) Add<ButtonTweenScale>(f.SpriteEvent("LockerDoor" + i, 8, false).gameObject);
-			for(int i = 0; i < 6; i++) Set(f.SpriteEvent("Ghost" + (i + 5), GhostRooms[i], true, false), "color", new Color(1, 1, 1, 0));
+			for(int i = 0; i < 6; i++) Set(f.SpriteEvent("Ghost" + (i + 5), GhostRooms[i], true, false), "color", Unseen);
 			GameObject flashlight = f.ItemCloseUp("itembox_flashlight");
 			Build.Event("Light", flashlight);
 			Set(f.GM, "Light", new[] { Sprite("LightOff", flashlight), Sprite("LightOn", flashlight, true, false) });
 
-			f.UIRoot = Obj("UI Root", null, null, Centre.x, Centre.y);
 			GameObject ui = f.UIRoot;
 			Add<Camera>(Obj("NGUICamera", ui, "NGUICamera"));
-			Obj("UpCollider", ui, "UpCollider");
 			Obj("MenuCollider", ui, "MenuCollider");
-			Obj("FeadCollider", ui, "FeadCollider");
-			UISprite feadBG = UiSprite("FeadBG", ui, "black");
-			feadBG.tag = "FeadBG";
 			GameObject menu = UiSprite("Menu", ui, "menu", false).gameObject;
 			NGUI_Info info = Add<NGUI_Info>(Obj("Info", ui), "Menu", menu);
 			// The menu's how-to-play button opens the tutorial pages (NGUI's UIButtonActivate).
@@ -77,14 +86,14 @@ namespace ScenePlayer {
 			GameObject[] boxes = Enumerable.Range(0, 5).Select(i => Button("ItemBox" + i, t)).ToArray();
 			GameObject hint = UiSprite("Hint", t, "hint", false).gameObject;
 			Obj("HintCollider", t, "HintCollider");
-			f.ToolT = Add<NGUI_Toolbar_T>(t, "UseItemBox", boxes.Select(b => Add<UISprite>(b, "spriteName", "item_box_off")).ToArray(),
+			NGUI_Toolbar_T toolT = Add<NGUI_Toolbar_T>(t, "UseItemBox", boxes.Select(b => Add<UISprite>(b, "spriteName", "item_box_off")).ToArray(),
 				"ItemBox", boxes.Select(b => Add<UISprite>(Obj("Item", b), "enabled", false)).ToArray(),
 				"Hint", hint, "hintview", Add<AdWebViewHint>(Obj("HintView", t)));
 
 			GameObject b = Obj("Toolbar_B", ui, "Toolbar_B");
 			Add<UIAnchor>(b);
 			f.ToolB = Add<NGUI_Toolbar_B>(b, "RoomName", UiSprite("RoomName", b, "name0"));
-			foreach(string name in new[] { "LeftBtn", "RightBtn", "BottomBtn", "GoBtn1", "GoBtn3", "GoBtn5", "GoBtn6", "GoBtn8", "GoBtn9", "GoBtn10", "GoBtn11", "GoBtn12" })
+			foreach(string name in Arrows)
 				Set(f.ToolB, name, Button(name, b, name == "RightBtn"));	// room 0 shows only its right arrow
 			foreach(string name in new[] { "UpCloseBtn", "UpItemCloseBtn", "TextCloseBtn" })
 				Set(f.ToolB, name, Button(name, b, false));
@@ -102,7 +111,7 @@ namespace ScenePlayer {
 			Set(f.ToolB, "CharaFace", charas.Select((c, i) => UiSprite("CharaFace" + i, c.gameObject)).ToArray());
 
 			UISprite sceneFead = UiSprite("SceneFead", ui, "black", false);
-			Add<NGUIManager>(ui, "info", info, "toolT", f.ToolT, "toolB", f.ToolB,
+			Add<NGUIManager>(ui, "info", info, "toolT", toolT, "toolB", f.ToolB,
 				"Rectangle", UiSprite("Rectangle", ui, "rectangle", false), "Fead", sceneFead, "FeadBG", sceneFead);
 			// Dialogue lines are numbered placeholders; line 0 is the empty one.
 			Add<NGUI_Text>(ui, "lines", Enumerable.Range(0, 400).Select(i => i == 0 ? "" : "line " + i).ToArray());
@@ -116,29 +125,19 @@ namespace ScenePlayer {
 
 		// An event in a room that is also a sprite (shown or not).
 		public SpriteRenderer SpriteEvent(string name, int room, bool shown, bool collider = true){
-			return Add<SpriteRenderer>(Event(name, room, null, collider).gameObject, "enabled", shown);
+			return Build.SpriteEvent(name, Rooms[room], null, shown, collider);
 		}
 
 		// A close-up (gimmic_group child, hidden by GimmicGroup.Start); add its events with Build.Event(name, closeUp).
-		public GameObject CloseUp(string name){
-			GameObject go = Obj(name, GimmicGroup);
-			Add<ObjGroup>(go);
-			return go;
-		}
+		public GameObject CloseUp(string name) => Add<ObjGroup>(Obj(name, GimmicGroup)).gameObject;
 
 		// An item close-up (gimmic_item_group child), named as the item's sprite: opened on pickup and from the item box.
-		public GameObject ItemCloseUp(string name){
-			GameObject go = Obj(name, GimmicItemGroup);
-			Add<ObjGroup>(go);
-			return go;
-		}
+		public GameObject ItemCloseUp(string name) => Add<ObjGroup>(Obj(name, GimmicItemGroup)).gameObject;
 
-		// A dummy button sitting over another (DummyBtnPos), its collider off; the GM switches it.
-		public GameObject Dummy(string name, GameObject over){
-			GameObject go = Button(name, ToolB.gameObject);
-			go.collider2D.enabled = false;
-			Add<DummyBtnPos>(go, "Btn", over);
-			return go;
+		// A dummy button sitting over another (DummyBtnPos), its collider off, set on the GM's field of its name;
+		// the GM switches it.
+		public void Dummy(string name, GameObject over){
+			Set(GM, name, Add<DummyBtnPos>(Button(name, ToolB.gameObject, true, false), "Btn", over).gameObject);
 		}
 	}
 }

@@ -36,7 +36,8 @@ namespace ScenePlayer {
 			Menu.Btn("AnswerBtn", first.gameObject, q, "OnAnswer");
 			Menu.Btn("NoAnswerBtn", first.gameObject, q, "OnNoAnswer");
 			Menu.Btn("LaterBtn", first.gameObject, q, "OnLaterAnswer");
-			Label("Sending", Page("Page98", pages, QuestionnairePage.AnswerType.Transmission).gameObject, "sending");
+			var sending = Page("Page98", pages, QuestionnairePage.AnswerType.Transmission);
+			Label("Sending", sending.gameObject, "sending");
 			var last = Page("Page99", pages, QuestionnairePage.AnswerType.LastPage);
 			var wording1 = Label("Wording1", last.gameObject);
 			Menu.Btn("CloseBtn", last.gameObject, q, "OnClose");
@@ -53,7 +54,7 @@ namespace ScenePlayer {
 			var input = Obj("InputSpace", page, active: false);
 			Add<InputSpace>(input, "input", Add<UIInput>(input));
 
-			return Add<AppliQuestionnaire>(q, "fixed_page", new[] { first, Find(pages, "Page98"), last },
+			return Add<AppliQuestionnaire>(q, "fixed_page", new[] { first, sending, last },
 				"title_label", Label("TitleLabel", root), "subtitle_label", Label("SubTitle", root),
 				"wording_label", new[] { wording0, wording1 }, "buttons", buttons, "prefab", page);
 		}
@@ -61,8 +62,6 @@ namespace ScenePlayer {
 		static QuestionnairePage Page(string name, GameObject pages, QuestionnairePage.AnswerType type){
 			return Add<QuestionnairePage>(Obj(name, pages), "type", type);
 		}
-
-		static QuestionnairePage Find(GameObject pages, string name) => pages.transform.FindChild(name).GetComponent<QuestionnairePage>();
 
 		// Four answer slots, each a label and its mark: the player answers with `press CheckBox OnAnswerClick 0`.
 		static void Answers<T>(GameObject go) where T : CheckBox {
