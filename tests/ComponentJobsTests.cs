@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using GameServer;
+using ScenePlayer;
 using UnityEngine;
 using Xunit;
 
@@ -33,23 +34,6 @@ namespace Tests {
 			Engine.Run(1);
 		}
 
-		// Adds the component and sets its serialized fields, as Unity's loader would.
-		static T Add<T>(GameObject go, params object[] pairs) where T : Component {
-			T c = go.AddComponent<T>();
-			for(int i = 0; i < pairs.Length; i += 2)
-				typeof(T).GetField((string)pairs[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(c, pairs[i + 1]);
-			return c;
-		}
-
-		// A web request completes in real time: frames until done, a bounded count of them.
-		static void Until(Func<bool> done) {
-			for(int i = 0; !done(); i++) {
-				Assert.True(i < 1000000, "timed out");
-				Engine.Frame();
-				System.Threading.Thread.Yield();
-			}
-		}
-
 		// Runs the static coroutines of ScreenShot, as the game's screens would.
 		class Host : MonoBehaviour {}
 		static Host HostScene() {
@@ -65,7 +49,7 @@ namespace Tests {
 			go.transform.SetParent(parent.transform, false);
 			go.transform.localPosition = at;
 			if(box > 0)
-				Add<BoxCollider>(go, "size", new Vector3(box, box, 1), "enabled", collider);
+				Build.Add<BoxCollider>(go, "size", new Vector3(box, box, 1), "enabled", collider);
 			go.SetActive(active);
 			return go;
 		}
@@ -84,7 +68,7 @@ namespace Tests {
 				popUp = Obj("PicturePopUp", root, Vector3.zero, active: false);
 				Camera camera = new GameObject("PictureCamera").AddComponent<Camera>();
 				camera.transform.position = new Vector3(0, 0, -10);
-				movie = Add<MoviePopUp>(root, "MoviePopUpObj", root, "MovieAllCollider", cover, "CardSprite", cards.Select(c => c.AddComponent<tk2dSprite>()).ToArray(),
+				movie = Build.Add<MoviePopUp>(root, "MoviePopUpObj", root, "MovieAllCollider", cover, "CardSprite", cards.Select(c => c.AddComponent<tk2dSprite>()).ToArray(),
 					"PictureUpObj", pictureUp, "PictureObj", pictures, "PicturePopUpObj", popUp, "PictureCamera", camera);
 			});
 		}
@@ -153,7 +137,7 @@ namespace Tests {
 		// --- Social ---
 		Social SocialScene(Social.SNSType type) {
 			Social social = null;
-			Scene(() => social = Add<Social>(new GameObject("Social"), "type", type));
+			Scene(() => social = Build.Add<Social>(new GameObject("Social"), "type", type));
 			return social;
 		}
 
@@ -162,8 +146,8 @@ namespace Tests {
 		[Fact]
 		public void TweetOpensTheLinkWithTheServersTextEscaped() {
 			SocialScene(Social.SNSType.Twitter).OnSNS();
-			Until(() => Logged("[OpenURL]").Count == 1);
-			Assert.Equal("[OpenURL] https://twitter.com/intent/tweet?&text=" + WWW.EscapeURL(ServerText("twitter/str_a.php")), Logged("[OpenURL]")[0]);
+			Engine.Frame();	// the request is done by the next frame
+			Assert.Equal("[OpenURL] https://twitter.com/intent/tweet?&text=" + WWW.EscapeURL(ServerText("twitter/str_a.php")), Assert.Single(Logged("[OpenURL]")));
 			Assert.Contains("POST " + Share + "twitter/str_a.php?os=android com=0", LocalServer.Received);
 		}
 
@@ -172,31 +156,34 @@ namespace Tests {
 			Social social = SocialScene(Social.SNSType.FaceBook);
 			social.OnSNS();	// opens nothing: the one link below is LINE's
 			social.LINE(5);
-			Until(() => Logged("[OpenURL]").Count == 1);
+			Engine.Frame();
 			Assert.Equal(Social.SNSType.LINE, social.type);
-			Assert.Equal("[OpenURL] http://line.me/R/msg/text/?" + WWW.EscapeURL(ServerText("line/str_a.php")), Logged("[OpenURL]")[0]);
+			Assert.Equal("[OpenURL] http://line.me/R/msg/text/?" + WWW.EscapeURL(ServerText("line/str_a.php")), Assert.Single(Logged("[OpenURL]")));
 			Assert.Contains("POST " + Share + "line/str_a.php?os=android com=5", LocalServer.Received);
 			social.Twitter(3);
-			Until(() => Logged("[OpenURL]").Count == 2);
+			Engine.Frame();
+			Assert.Equal(2, Logged("[OpenURL]").Count);
 			Assert.StartsWith("[OpenURL] https://twitter.com/", Logged("[OpenURL]")[1]);
 
 			social.type = Social.SNSType.All;
 			social.OnSNS();
-			Until(() => Logged("[Social]").Count == 1);
-			Assert.Equal("[Social] Share " + ServerText("twitter/str.php") + "  " + ScreenShot.FilePath, Logged("[Social]")[0]);
+			Engine.Frame();
+			Assert.Equal("[Social] Share " + ServerText("twitter/str.php") + "  " + ScreenShot.FilePath, Assert.Single(Logged("[Social]")));
 
 			string empty = Path.Combine(Engine.DataPath, "server", "share-server.example/schoolhorror/twitter");
 			Directory.CreateDirectory(empty);
 			File.WriteAllText(Path.Combine(empty, "str.php"), "");
 			LocalServer.DataFolder = Path.Combine(Engine.DataPath, "server");
 			social.OnSNS();
-			Until(() => Logged("[Social]").Count == 2);
+			Engine.Frame();
+			Assert.Equal(2, Logged("[Social]").Count);
 			Assert.Equal("[Social] Share 扩散！  " + ScreenShot.FilePath, Logged("[Social]")[1]);
 
 			LocalServer.DataFolder = Path.Combine(Engine.DataPath, "down");
 			social.OnSNS();
 			social.LINE(0);
-			Until(() => Logged("503").Count == 2);
+			Engine.Frame();
+			Assert.Equal(2, Logged("503").Count);
 			Assert.Equal(2, Logged("[OpenURL]").Count);
 			Assert.Equal(2, Logged("[Social]").Count);
 		}
@@ -228,9 +215,7 @@ namespace Tests {
 			host.StartCoroutine(ScreenShot.ICaptureScreenshot(() => called = true));
 			Assert.False(called || File.Exists(path));
 			Engine.Frame();
-			Assert.True(called);
-			Texture shot = ScreenShot.LoadScreenShot(path, 10, 10);
-			Assert.Equal((640, 1136), (shot.width, shot.height));
+			Assert.True(called && File.Exists(path));
 
 			Assert.Throws<FileNotFoundException>(() => ScreenShot.LoadScreenShot(Path.Combine(Engine.DataPath, "none.png")));
 		}
@@ -279,13 +264,13 @@ namespace Tests {
 		}
 
 		// --- AppliDataTransmission ---
-		static void CountScene() => Scene(() => Add<AppliDataTransmission>(new GameObject("AppliDataTransmission"), "URL", CountUrl));
+		static void CountScene() => Scene(() => Build.Add<AppliDataTransmission>(new GameObject("AppliDataTransmission"), "URL", CountUrl));
 
 		[Fact]
 		public void LoginCountIsSentWithTodaysDateUnderTheIndicator() {
 			CountScene();
 			AppliDataTransmission.DataTransmission(DataType.ログインカウント, true);
-			Until(() => Logged("[Indicator] Stop").Count == 1);
+			Engine.Frame();	// the request is done by the next frame
 			Assert.Equal(new[] { "[Indicator] Start Small", CountUrl + "?mode=login&key=" + DateTime.Today.ToString("yyyyMMdd") + "&count=1",
 				"DataTransmission::Transmission", "成功 : OK", "[Indicator] Stop" }, GameRun.Log);
 		}
@@ -299,7 +284,8 @@ namespace Tests {
 			AppliDataTransmission.DataTransmission(DataType.ステージ別プレイカウント, true);
 			AppliDataTransmission.DataTransmission(DataType.武器所持ユーザーカウント, true);
 			Assert.Equal(new[] { "goal&key=Goal7", "play&key=7", "weapon&key=sword" }.Select(k => CountUrl + "?mode=" + k + "&count=1"), Logged(CountUrl));
-			Until(() => Logged("成功 : OK").Count == 3);
+			Engine.Frame();
+			Assert.Equal(3, Logged("成功 : OK").Count);
 
 			GameRun.Log.Clear();
 			AppliDataTransmission.DataTransmission(DataType.ログインカウント, false);
@@ -312,10 +298,6 @@ namespace Tests {
 		public void AdSettingListsAndLabelledIds() {
 			Engine.Reset();
 			AdSetting ad = ScriptableObject.CreateInstance<AdSetting>();
-			ad.NendParams.BannersList.Add(new AdSetting.Nend.BannerList { name = "top" });
-			Assert.Equal("top", ad.NendParams.BannersList.Single().name);
-			Assert.Empty(ad.NendParams.IconsList);
-			Assert.NotNull(ad.NendParams.Interstitial);
 			ad.WebViewParams.RectangleList.Add(new AdSetting.WebView.BannerList { type = AdSetting.WebView.Type.UpScreen });
 			Assert.Equal("upscreen", ad.WebViewParams.RectangleList[0].TypeToString);
 

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using GameServer;
 using ScenePlayer;
 using UnityEngine;
@@ -15,7 +14,12 @@ namespace Tests {
 
 		// Every line the game logged since the run started.
 		public static readonly List<string> Log = new List<string>();
-		static GameRun(){ Engine.Logged += (type, message) => Log.Add(message); }
+		// This test process's folders under the temp folder, removed when it ends.
+		static readonly string Temp = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+		static GameRun(){
+			Engine.Logged += (type, message) => Log.Add(message);
+			AppDomain.CurrentDomain.ProcessExit += (sender, e) => { if(Directory.Exists(Temp)) Directory.Delete(Temp, true); };
+		}
 
 		// With frame, the scene is the stage frame alone (GM_Base, no stage of its own) plus what frame adds.
 		public GameRun(string scene, Action<StageFrame> frame = null){
@@ -30,9 +34,9 @@ namespace Tests {
 			Engine.Run(0.1f);	// as the player starts
 		}
 
-		// An empty folder of that name under the temp folder (tests run one at a time).
+		// An empty folder of that name for this test process (its tests run one at a time).
 		public static string Fresh(string name){
-			string folder = Path.Combine(Path.GetTempPath(), name);
+			string folder = Path.Combine(Temp, name);
 			if(Directory.Exists(folder)) Directory.Delete(folder, true);
 			return Directory.CreateDirectory(folder).FullName;
 		}
@@ -54,11 +58,12 @@ namespace Tests {
 		// The screen's line of objects shown.
 		public string Shown => Look.Split('\n').First(l => l.StartsWith("shown "));
 
-		// The clear button was pressed: the rectangle shows and the stage's progress is saved.
+		// The clear button was pressed: the rectangle shows, the stage's progress is saved and the clear log posted.
 		public void AssertCleared(int stage){
 			Assert.Contains("Rectangle = rectangle", Look);
 			Assert.Equal(stage, PlayerPrefs.GetInt("ClearStageNo"));
 			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_" + stage));
+			Assert.True(Posted("clear_update.php hash=&os=1&clearstage=" + stage));
 		}
 
 		// N times: `wait 0.6` then close the text.
@@ -74,8 +79,7 @@ namespace Tests {
 			["tap", var x, var n] => Enumerable.Repeat("tap " + x, int.Parse(n)),
 			_ => new[] { s } }).ToArray();
 
-		// The loopback server got a post to this path (HTTP runs in real time).
-		public static bool Posted(string path) =>
-			SpinWait.SpinUntil(() => { lock(LocalServer.Received) return LocalServer.Received.Any(r => r.Contains(path)); }, 5000);
+		// The loopback server got a post holding this text (a request is done by the frame after it is made).
+		public static bool Posted(string text){ lock(LocalServer.Received) return LocalServer.Received.Any(r => r.Contains(text)); }
 	}
 }

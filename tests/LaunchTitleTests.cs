@@ -58,7 +58,6 @@ namespace Tests {
 		}
 
 		public static bool Logged(string text) => GameRun.Log.Any(l => l.Contains(text));
-		public static bool Posted(string text){ lock(LocalServer.Received) return LocalServer.Received.Any(r => r.Contains(text)); }
 	}
 
 	// Launch (Opening, LoadXml, InstalCheck) and the title (Title, DataTransmission, ActPackage).
@@ -76,7 +75,7 @@ namespace Tests {
 			Assert.Equal(20, PlayerPrefs.GetInt("toolpos"));
 			Assert.Equal(5, PlayerPrefs.GetInt("actadRate"));
 			Assert.Equal("com.example.actad", PlayerPrefs.GetString("actadPackage"));
-			Assert.True(Menus.Posted("adview.php d="));
+			Assert.True(GameRun.Posted("adview.php d="));
 			Assert.True(Menus.Logged(Access));
 			Assert.Equal("[WebView] SetVisibility True", GameRun.Log.Last(l => l.StartsWith("[WebView]")));
 			Assert.Contains("FeadOutBG = black", run.Do("wait 5", "look"));

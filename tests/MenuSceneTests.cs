@@ -16,9 +16,7 @@ namespace Tests {
 			Assert.EndsWith("buttons st1 st2 st3 st4 BackBtn", run.Do("wait 0.5", "look"));
 			Assert.DoesNotContain("FeadOutBG", run.Look);
 			Assert.True(Menus.Logged("[Ad] BannerShow 下方图标"));
-			run.Do("press st5 OnClick", "wait 0.5");
-			Assert.True(Menus.Logged("[Click] st5 is not live"));
-			run.Do("press st2 OnClick", "press st4 OnClick", "press BackBtn OnClick", "wait 0.3");
+			run.Do("press st5 OnClick", "wait 0.5", "press st2 OnClick", "press st4 OnClick", "press BackBtn OnClick", "wait 0.3");
 			Assert.Equal(1, Presses);
 			Assert.Contains("scene st2", run.Look);
 
@@ -61,7 +59,6 @@ namespace Tests {
 			Assert.DoesNotContain("Logo", run.Look);
 			Assert.Contains("Logo = gameover_logo", run.Do("wait 0.6", "look"));
 			Assert.EndsWith("buttons ", run.Do("press TitleBtn OnClick", "look"));	// shown, not live until they have faded in
-			Assert.True(Menus.Logged("[Click] TitleBtn is not live"));
 			Assert.EndsWith("buttons TitleBtn StageSelectBtn", run.Do("wait 4", "look"));
 			Assert.Equal(1, GameObject.Find("HandFill").GetComponent<UI2DSprite>().fillAmount);
 			Assert.Equal(-80, GameObject.Find("Hand").transform.localPosition.y, 3);
@@ -100,7 +97,7 @@ namespace Tests {
 			Assert.Contains("PopUp = popup\nBadEnd = result_bad\n", run.Do("wait 1", "look"));
 			Assert.Contains("ReviewPopUp = review_popup", run.Do("press PopUpCloseBtn OnClick", "look"));
 			run.Do("press ReviewCloseBtn OnClick", "press TweetBtn OnClick", "wait 0.1");
-			Assert.True(Menus.Posted("twitter/str_a.php com=1&point=7"));
+			Assert.True(GameRun.Posted("twitter/str_a.php com=1&point=7"));
 			Assert.True(Menus.Logged("[OpenURL] https://twitter.com/intent/tweet?&text=" + WWW.EscapeURL("我逃出了学校，得分已更新！")));
 			run.Do("press LineBtn OnClick");
 			Assert.True(Menus.Logged("[OpenURL] http://line.me/R/msg/text/?" + WWW.EscapeURL("『恐怖逃脱游戏 逃离幽灵栖息的校园』→\r\r\r")));

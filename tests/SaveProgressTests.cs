@@ -1,26 +1,9 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 namespace Tests {
 	// Clearing a stage: SavetoSaver.StageSave records progress in PlayerPrefs, which outlasts the run.
-	public class SaveProgressTests : IDisposable {
-		readonly string dataPath = Path.Combine(Path.GetTempPath(), "save-progress-" + Guid.NewGuid().ToString("N"));
-
-		public SaveProgressTests() {
-			// The clear log StageSave posts goes to the loopback server, not out; only PlayerPrefs is checked.
-			GameServer.LocalServer.Start();
-			Engine.DataPath = dataPath;
-			Engine.Reset();
-		}
-
-		public void Dispose() {
-			Engine.Reset();
-			if(Directory.Exists(dataPath))
-				Directory.Delete(dataPath, true);
-		}
-
+	public class SaveProgressTests {
 		// Loads a stage scene holding a SavetoSaver and runs one frame, so its Start reads the stage number.
 		static SavetoSaver LoadStage(string scene) {
 			SavetoSaver saver = null;
@@ -31,26 +14,19 @@ namespace Tests {
 		}
 
 		[Fact]
-		public void StageSaveRecordsTheClearedStageForTheNextRun() {
-			LoadStage("st3").StageSave();
-
-			Assert.Equal(3, PlayerPrefs.GetInt("ClearStageNo"));
-			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_3"));
-			Assert.Equal("", PlayerPrefs.GetString("ClearStage_4"));
-
-			Engine.Reset();	// PlayerPrefs read back from the file, as on the next launch
-			Assert.Equal(3, PlayerPrefs.GetInt("ClearStageNo"));
-			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_3"));
-		}
-
-		[Fact]
-		public void ReplayingAnEarlierStageKeepsTheHighestClear() {
+		public void ReplayingAnEarlierStageKeepsTheHighestClearForTheNextRun() {
+			// The clear log StageSave posts goes to the loopback server, not out; only PlayerPrefs is checked.
+			GameServer.LocalServer.Start();
+			Engine.DataPath = GameRun.Fresh("game-run");
+			Engine.Reset();
 			LoadStage("st5").StageSave();
 			LoadStage("st2").StageSave();
 
+			Engine.Reset();	// PlayerPrefs read back from the file, as on the next launch
 			Assert.Equal(5, PlayerPrefs.GetInt("ClearStageNo"));
 			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_5"));
 			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_2"));
+			Assert.Equal("", PlayerPrefs.GetString("ClearStage_3"));
 		}
 	}
 }

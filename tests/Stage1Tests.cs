@@ -17,7 +17,6 @@ namespace Tests {
 			Assert.Contains("shown BG0Curtain NightBg Ghost", run.Look);
 			run.Do(Close, "wait 1.5", "press ClearBtn ClearBtnPush", "wait 1");
 			run.AssertCleared(1);
-			Assert.True(GameRun.Posted("clear_update.php"));
 		}
 	}
 }

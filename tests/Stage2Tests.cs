@@ -32,7 +32,7 @@ namespace Tests {
 			run.Do(Close, "tap Item0", "wait 1");
 			Assert.Contains("SystemText: line 17", run.Look);
 			Assert.Contains("tap Item1 Ghost", run.Look);	// the switch is not tappable on pickup
-			run.Do(Close, "press \"UI Root\" UseItem ItemBox0", "press \"UI Root\" UseItem ItemBox0", "wait 1");
+			run.Do(Close, Box + "0", Box + "0", "wait 1");
 			Assert.Contains("Text: line 18", run.Look);
 			run.Do("tap Light", "wait 1");
 			Assert.Contains("shown LightOn", run.Look);

@@ -34,7 +34,6 @@ namespace Tests {
 			GameRun run = ToTheMirror();
 			run.Do(Steps(Clear));
 			run.AssertCleared(6);
-			Assert.True(GameRun.Posted("clear_update.php"));
 		}
 
 		[Fact]

@@ -34,7 +34,6 @@ namespace Tests {
 			run.Do(Steps(Clear));
 			Assert.Contains("items itembox_flashlight - - - -", run.Look);
 			run.AssertCleared(7);
-			Assert.True(GameRun.Posted("clear_update.php"));
 		}
 
 		[Fact]

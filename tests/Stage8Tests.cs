@@ -35,7 +35,6 @@ namespace Tests {
 			run.Do(Steps(Clear));
 			Assert.Contains("shown DummyCanvas CanvasCleaned", run.Look);
 			run.AssertCleared(8);
-			Assert.True(GameRun.Posted("clear_update.php"));
 		}
 
 		[Fact]

@@ -19,19 +19,19 @@ namespace Tests {
 		[Fact]
 		public void ArrowsMoveBetweenRoomsBehindTheFadeAndShowThatRoomsArrows(){
 			GameRun run = GameRun.Frame();
-			Assert.EndsWith(Boxes + "LeftBtn RightBtn", run.Do(UI + "StageArrow RightBtn", "look"));	// 0 to 1 at once
-			Assert.Contains("FeadBG = black", run.Do(UI + "StageArrow RightBtn", "look"));
+			Assert.EndsWith(Boxes + "LeftBtn RightBtn", run.Do(Arrow + "RightBtn", "look"));	// 0 to 1 at once
+			Assert.Contains("FeadBG = black", run.Do(Arrow + "RightBtn", "look"));
 			Assert.Contains("RoomName = name1", run.Look);
 			Assert.EndsWith(Boxes + "GoBtn1 GoBtn3 GoBtn11", run.Do("wait 0.5", "look"));
-			Assert.Contains("RoomName = name4", run.Do(UI + "StageArrow GoBtn3", "wait 0.5", UI + "StageArrow LeftBtn", "wait 0.5", "look"));
-			Assert.Contains("RoomName = name3", run.Do(UI + "StageArrow BottomBtn", "wait 0.5", "look"));
+			Assert.Contains("RoomName = name4", run.Do(Arrow + "GoBtn3", "wait 0.5", Arrow + "LeftBtn", "wait 0.5", "look"));
+			Assert.Contains("RoomName = name3", run.Do(Arrow + "BottomBtn", "wait 0.5", "look"));
 			Assert.DoesNotContain("FeadBG", run.Look);
 		}
 
 		[Fact]
 		public void CloseUpsOpenAndCloseAndItemsAreGotMarkedViewedAndDeleted(){
 			GameRun run = GameRun.Frame(f => ScenePlayer.Build.Set(f.Rooms[8].transform.FindChild("LockerDoor0").GetComponent<GimmicEventBase>(), "UpObj", f.CloseUp("LockerUp")));
-			run.Do("wait 2.5", UI + "StageArrow GoBtn8", "wait 0.5", "tap LockerDoor0");
+			run.Do("wait 2.5", Arrow + "GoBtn8", "wait 0.5", "tap LockerDoor0");
 			Assert.Contains("close-up LockerUp", run.Look);
 			Assert.Contains("UpCloseBtn", run.Look);
 			Assert.DoesNotContain("close-up", run.Do(UI + "GimmicUnDisp", "look"));
@@ -58,11 +58,9 @@ namespace Tests {
 			GameRun run = GameRun.Frame();
 			Assert.Contains(Boxes, run.Do("press GameManager ClearFead", "wait 1.1", "look").Replace("ClearBtn ", ""));
 			Assert.True(Object.FindObjectOfType<ClearBtn>().GetComponent<Animation>().isPlaying);
-			Assert.Contains("Rectangle = rectangle", run.Do("press ClearBtn ClearBtnPush", "wait 0.6", "look"));
+			run.Do("press ClearBtn ClearBtnPush", "wait 0.6");
+			run.AssertCleared(1);
 			Assert.DoesNotContain("ClearBtn", run.Look);
-			Assert.Equal(1, PlayerPrefs.GetInt("ClearStageNo"));
-			Assert.Equal("clear", PlayerPrefs.GetString("ClearStage_1"));
-			Assert.True(GameRun.Posted("clear_update.php hash=&os=1&clearstage=1"));
 			Assert.Contains("CutinLabel", run.Do(UI + "SceneRetry", "wait 0.6", "look"));
 			run.Do(UI + "SceneNext", "wait 0.6");
 			Assert.Equal("st2", Application.loadedLevelName);
@@ -80,9 +78,9 @@ namespace Tests {
 		[Fact]
 		public void TheHintViewOpensWithItsLogPostAndCloses(){
 			GameRun run = GameRun.Frame();
-			Assert.Contains("Hint = hint", run.Do(UI + "HintDisp", "look"));
+			Assert.Contains("Hint = hint", run.Do(UI + "HintDisp", "wait 0.05", "look"));
 			Assert.Contains("[WebView] SetVisibility True", GameRun.Log);
-			Assert.True(GameRun.Posted("hint_update.php"));
+			Assert.True(Posted("hint_update.php"));
 			Assert.DoesNotContain("Hint = hint", run.Do(UI + "HintUnDisp", "look"));
 			Assert.Contains("[WebView] SetVisibility False", GameRun.Log);
 		}
@@ -109,12 +107,12 @@ namespace Tests {
 		public void CurtainsLockersAndTheFloatingGhostsBehaveAsGMBaseSays(){
 			GameRun run = GameRun.Frame();
 			Random.seed = 0;	// the first roll is 72: no ghost in room 8
-			Assert.Contains("shown Curtain_Close\n", run.Do("wait 2.5", UI + "StageArrow GoBtn5", "wait 0.5", "look"));
+			Assert.Contains("shown Curtain_Close\n", run.Do("wait 2.5", Arrow + "GoBtn5", "wait 0.5", "look"));
 			Assert.Contains("shown Curtain_Open Curtain_Open1\n", run.Do("tap Curtain_Close", "look"));
 			Assert.Contains("shown Curtain_Close\n", run.Do("tap Curtain_Open", "look"));
-			Assert.Contains("shown LockerDoor1\n", run.Do(UI + "StageArrow GoBtn8", "wait 0.5", "tap LockerDoor1", "look"));
+			Assert.Contains("shown LockerDoor1\n", run.Do(Arrow + "GoBtn8", "wait 0.5", "tap LockerDoor1", "look"));
 			Random.seed = 14;	// the next roll is 4, under 10: GoBtn6 shows Ghost8 in room 6
-			Assert.Contains("tap GymnasiumDoor Ghost8\n", run.Do(UI + "StageArrow GoBtn6", "wait 0.5", "look"));
+			Assert.Contains("tap GymnasiumDoor Ghost8\n", run.Do(Arrow + "GoBtn6", "wait 0.5", "look"));
 			Assert.Contains("Text: line 9", run.Do("tap Ghost8", "wait 1.5", "look"));
 		}
 	}

@@ -34,7 +34,7 @@ namespace Tests {
 			Assert.DoesNotContain("TitleLabel", run.Look);
 			Assert.True(Menus.Logged("Data--->0,1&0,0,1,0&a good game"));
 			Assert.Contains("Wording1: 您的回答已发送。\nTitleLabel: 谢谢合作", run.Do("wait 0.1", "look"));
-			Assert.True(Menus.Posted("clear_update.php hash=a1b2c3d4e5f60718&os=1&sex=2&age=3"));
+			Assert.True(GameRun.Posted("clear_update.php hash=a1b2c3d4e5f60718&os=1&sex=2&age=3"));
 			Assert.Equal(1, PlayerPrefs.GetInt(Done));
 			Assert.DoesNotContain("Survey", run.Do("press CloseBtn OnClick", "look"));
 			Menus.Relaunch("Title");
