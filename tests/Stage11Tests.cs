@@ -6,8 +6,9 @@
 //     (the clip's animation event, which CameraMove relays to GM_St11.AnimationEnd), wait 13.
 //   Bad 1: choose 1, close x3 (342-344), wait 7.5, close x3 (345-347), wait 6.
 //   Bad 2: choose 2, close (348), tap Item0 (scrap 1, kept: newspaper1), close x4 (349-352), wait 7.5, close x3, wait 6.
-//   Each ending: TitleBG "bad" (if empty), HomeBtn/RetryBtn live: press "UI Root" SceneHome or SceneRetry.
-//   True (a new play after bad 2, e.g. press "UI Root" SceneRetry, wait 3.5): arrow LeftBtn, tap Item1, close,
+//   Each ending: TitleBG "bad" (if empty), the end buttons go live: press HomeBtn OnClick (Title), ResultBtn OnClick
+//     (the Result scene shows the ending) or RetryBtn OnClick.
+//   True (a new play after bad 2, e.g. press RetryBtn OnClick, wait 3.5): arrow LeftBtn, tap Item1, close,
 //     tap Item2, close, arrow GoBtn1, tap Item3, close, tap Item4 (the five scraps merge), close, arrow RightBtn,
 //     arrow GoBtn11, to the ghost (from arrow GoBtn12), choose 2, close (348), tap Phone, close x5 (354-358),
 //     wait 1, close (359), wait 7.5, close x3 (360-362), wait 3.5, close (363), wait 45: TitleBG "bad" -> "true".
@@ -52,12 +53,13 @@ namespace Tests {
 			run.Do(Closes(3));
 			Assert.True(GameObject.Find("View Camera").GetComponent<Animation>().isPlaying);
 			Assert.DoesNotContain("HomeBtn", Buttons(run));
+			Assert.Contains("scene st11", run.Do("press ResultBtn OnClick", "wait 0.6", "look"));	// not live yet
 			run.Do("press \"View Camera\" AnimationEnd", "wait 13");	// the animation event, relayed to the GM
 			Assert.Equal(1, Alpha("Bad0"));
-			Assert.EndsWith("buttons HomeBtn RetryBtn", run.Look);
+			Assert.EndsWith("buttons HomeBtn ResultBtn RetryBtn", run.Look);
 			Assert.Equal("bad", PlayerPrefs.GetString("TitleBG"));
 			Assert.Equal(0, PlayerPrefs.GetInt("ClearStageNo"));	// the last chapter saves no clear
-			run.Do("press \"UI Root\" SceneHome", "wait 0.5");
+			run.Do("press HomeBtn OnClick", "wait 0.5");
 			Assert.Contains("title_bg_bad = title_bg_bad", run.Look);
 		}
 
@@ -69,8 +71,9 @@ namespace Tests {
 			run.Do(Closes(3));
 			TheLastTalk(run, 1);
 			Assert.Equal(0, Alpha("Bad2"));
-			Assert.Contains("HomeBtn RetryBtn", Buttons(run));
+			Assert.Contains("HomeBtn ResultBtn RetryBtn", Buttons(run));
 			Assert.Equal("bad", PlayerPrefs.GetString("TitleBG"));
+			Assert.Contains("BadEnd = result_bad", run.Do("press ResultBtn OnClick", "wait 0.6", "look"));
 		}
 
 		[Fact]
@@ -86,7 +89,7 @@ namespace Tests {
 			TheLastTalk(run, 2);
 			Assert.Equal("bad", PlayerPrefs.GetString("TitleBG"));
 
-			run.Do("press \"UI Root\" SceneRetry", "wait 3.5");	// the second play: the scene is loaded anew, its cut-in
+			run.Do("press RetryBtn OnClick", "wait 3.5");	// the second play: the scene is loaded anew, its cut-in
 			Assert.Contains("items itembox_paper1_up - - - -", run.Look);
 			run.Do(Arrow + "LeftBtn", "wait 0.5", "tap Item1");
 			run.Do(Closes(1));
@@ -115,10 +118,9 @@ namespace Tests {
 			run.Do(Closes(1));
 			run.Do("wait 45");
 			Assert.Equal(1, Alpha("True0"));
-			Assert.EndsWith("buttons HomeBtn RetryBtn", run.Look);
+			Assert.EndsWith("buttons HomeBtn ResultBtn RetryBtn", run.Look);
 			Assert.Equal("true", PlayerPrefs.GetString("TitleBG"));
-			run.Do("press \"UI Root\" SceneHome", "wait 0.5");
-			Assert.Contains("title_bg_true = title_bg_true", run.Look);
+			Assert.Contains("TrueEnd = result_true", run.Do("press ResultBtn OnClick", "wait 0.6", "look"));
 		}
 
 		// Once the scrap is kept but not merged, the newspaper choice is greyed and dead; and a bad ending after the

@@ -38,10 +38,13 @@ namespace ScenePlayer {
 			GameObject[] choices = Enumerable.Range(0, 3).Select(i => Button("Choice" + i, choice)).ToArray();
 			Set(f.GM, "st11Choice2", Add<UI2DSprite>(choices[2]));
 
-			// The ending screens: pictures, texts and the end buttons (home, retry), transparent, the buttons off.
+			// The ending screens: pictures, texts and the end buttons (home, the Result scene, retry), transparent, the
+			// buttons off until GM_St11 turns their colliders on.
 			Set(f.GM, "True", new[] { Add<UI2DSprite>(Obj("True0", ui), "color", Unseen) });
 			Set(f.GM, "Bad", Enumerable.Range(0, 3).Select(i => Add<UI2DSprite>(Obj("Bad" + i, ui), "color", Unseen)).ToArray());
-			Set(f.GM, "UIButttons", new[] { "HomeBtn", "RetryBtn" }.Select(n => Add<UI2DSprite>(Button(n, ui, true, false), "color", Unseen)).ToArray());
+			GameObject[] ends = { Menu.Btn("HomeBtn", ui, ui, "SceneHome", live: false),
+				Menu.Btn("ResultBtn", ui, ui, "SceneChange", "Result", false), Menu.Btn("RetryBtn", ui, ui, "SceneRetry", live: false) };
+			Set(f.GM, "UIButttons", ends.Select(b => Add<UI2DSprite>(b, "color", Unseen)).ToArray());
 			Set(f.GM, "TrueText", Add<UILabel>(Obj("TrueText", ui), "color", Unseen));
 			Set(f.GM, "TrueText1", Label("TrueText1", ui));
 			Set(f.GM, "TrueText2", Label("TrueText2", ui));
