@@ -173,7 +173,7 @@ public class GM_Base : Singleton<GM_Base>{
 		FeadCollider.gameObject.SetActive (false);
 		FeadBG.SetActive (false);
 		//広告
-		if (PlayerPrefs.GetString ("adEnable", "adon") == "adon"){
+		if (Singleton<AdManager>.Instance != null && PlayerPrefs.GetString ("adEnable", "adon") == "adon"){
 			Singleton<AdManager>.Instance.RectangleShow("通关\r");
 		}
 		yield return new WaitForSeconds (0.2f);

@@ -55,7 +55,7 @@ namespace Tests {
 
 		[Fact]
 		public void TheClearButtonSavesPostsAndShowsTheRectangleThenRetryAndNextLoadTheirStages(){
-			GameRun run = GameRun.Frame();
+			GameRun run = GameRun.Frame(f => Object.DestroyImmediate(GameObject.Find("AdManager")));	// a stage with no ad manager
 			Assert.Contains(Boxes, run.Do("press GameManager ClearFead", "wait 1.1", "look").Replace("ClearBtn ", ""));
 			Assert.True(Object.FindObjectOfType<ClearBtn>().GetComponent<Animation>().isPlaying);
 			run.Do("press ClearBtn ClearBtnPush", "wait 0.6");
