@@ -353,12 +353,12 @@ public class GM_St7 : GM_Base {
 		AudioController.Play("关门\r\r\r");
 		if(LockerDoor[no].enabled){
 			LockerDoor[no].enabled = false;
-			Item[no].GetComponent<SpriteRenderer>().enabled = false;
-			Item[no].collider2D.enabled = false;
-		}else{
-			LockerDoor[no].enabled = true;
 			Item[no].GetComponent<SpriteRenderer>().enabled = true;
 			Item[no].collider2D.enabled = true;
+		}else{
+			LockerDoor[no].enabled = true;
+			Item[no].GetComponent<SpriteRenderer>().enabled = false;
+			Item[no].collider2D.enabled = false;
 		}
 	}
 

@@ -110,7 +110,8 @@ namespace Tests {
 			Assert.Contains("shown Curtain_Close\n", run.Do("wait 2.5", Arrow + "GoBtn5", "wait 0.5", "look"));
 			Assert.Contains("shown Curtain_Open Curtain_Open1\n", run.Do("tap Curtain_Close", "look"));
 			Assert.Contains("shown Curtain_Close\n", run.Do("tap Curtain_Open", "look"));
-			Assert.Contains("shown LockerDoor1\n", run.Do(Arrow + "GoBtn8", "wait 0.5", "tap LockerDoor1", "look"));
+			Assert.Contains("shown LockerDoor0 LockerDoor1\n", run.Do(Arrow + "GoBtn8", "wait 0.5", "look"));
+			Assert.Contains("shown LockerDoor0\n", run.Do("tap LockerDoor1", "look"));
 			Random.seed = 14;	// the next roll is 4, under 10: GoBtn6 shows Ghost8 in room 6
 			Assert.Contains("tap GymnasiumDoor Ghost8\n", run.Do(Arrow + "GoBtn6", "wait 0.5", "look"));
 			Assert.Contains("Text: line 9", run.Do("tap Ghost8", "wait 1.5", "look"));

@@ -50,13 +50,13 @@ namespace ScenePlayer {
 			Add<AdManager>(Obj("AdManager"));
 			Add<SavetoSaver>(Obj("SavetoSaver"));
 
-			// GM_Base's gimmicks: curtains, lockers, gymnasium door, floating ghosts, the flashlight's switch.
+			// GM_Base's gimmicks: curtains, lockers (the door sprites drawn shut), gymnasium door, floating ghosts, the flashlight's switch.
 			f.SpriteEvent("BG0Curtain", 0, false);
 			f.SpriteEvent("Curtain_Close", 5, true);
 			f.SpriteEvent("Curtain_Open", 5, true);
 			f.SpriteEvent("Curtain_Open1", 5, true);
 			Add<ButtonTweenScale>(f.Event("GymnasiumDoor", 6).gameObject);
-			for(int i = 0; i < 2; i++) Add<ButtonTweenScale>(f.SpriteEvent("LockerDoor" + i, 8, false).gameObject);
+			for(int i = 0; i < 2; i++) Add<ButtonTweenScale>(f.SpriteEvent("LockerDoor" + i, 8, true).gameObject);
 			for(int i = 0; i < 6; i++) Set(f.SpriteEvent("Ghost" + (i + 5), GhostRooms[i], true, false), "color", Unseen);
 			GameObject flashlight = f.ItemCloseUp("itembox_flashlight");
 			Build.Event("Light", flashlight);
