@@ -41,9 +41,8 @@ public class InputEventTrigger : MonoBehaviour
         Collider2D col = Physics2D.OverlapPoint(touchPos);
         if (col != null)
         {
-            // The ray starts at the tap point and goes straight down, so a collider in taplayers
-            // that contains the point is hit first.
-            RaycastHit2D hit = Physics2D.Raycast(touchPos, -Vector2.up, Mathf.Infinity, taplayers);
+            // The ray has no length, so only a collider in taplayers that contains the point is hit.
+            RaycastHit2D hit = Physics2D.Raycast(touchPos, -Vector2.up, 0f, taplayers);
             {
                 if (hit)
                 {
@@ -83,7 +82,7 @@ public class InputEventTrigger : MonoBehaviour
                 Collider2D col = Physics2D.OverlapPoint(touchPos);
                 if (col != null)
                 {
-                    RaycastHit2D hit = Physics2D.Raycast(touchPos, -Vector2.up, Mathf.Infinity, taplayers);
+                    RaycastHit2D hit = Physics2D.Raycast(touchPos, -Vector2.up, 0f, taplayers);
                     {
                         if (hit)
                         {

@@ -9,11 +9,16 @@ namespace Tests {
 
 		[Fact]
 		public void TheCutinShowsTheChapterTitleAndOnlyThenTakesTaps(){
-			GameRun run = GameRun.Frame();
+			// A wall that is not tappable stands just above the curtain: a tap on it reaches nothing.
+			GameRun run = GameRun.Frame(f => {
+				Vector3 curtain = f.Rooms[0].transform.FindChild("BG0Curtain").localPosition;
+				ScenePlayer.Build.Add<BoxCollider2D>(ScenePlayer.Build.Obj("Wall", f.Rooms[0], null, curtain.x, curtain.y + 100), "size", new Vector2(10, 10));
+			});
 			Assert.Contains("CutinLabel: 第一章", run.Do("tap BG0Curtain", "look"));
 			Assert.Contains("\nshown \n", run.Look);
 			Assert.Contains("\nshown BG0Curtain\n", run.Do("wait 2.5", "tap BG0Curtain", "look"));
 			Assert.DoesNotContain("Cutin", run.Look);
+			Assert.Contains("\nshown BG0Curtain\n", run.Do("tap Wall", "look"));
 		}
 
 		[Fact]
