@@ -92,6 +92,7 @@ public class NGUIManager : Singleton<NGUIManager>
             gimmic_item_up_flg = true;
             // Any open puzzle close-up is closed before the item close-up opens, so the two never
             // show together.
+            gimmic_up_flg = false;
             gimmic_group.GimmicUnDisp();
             gimmic_item_group.GimmicItemDisp(ItemBoxName);
             toolB.GimmicUnDisp();

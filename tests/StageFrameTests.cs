@@ -40,9 +40,13 @@ namespace Tests {
 			Assert.Contains("close-up LockerUp", run.Look);
 			Assert.Contains("UpCloseBtn", run.Look);
 			Assert.DoesNotContain("close-up", run.Do(UI + "GimmicUnDisp", "look"));
-			Assert.Contains("close-up itembox_flashlight\n", run.Do(UI + "ItemGet itembox_flashlight", "look"));
+			// An item got from an open close-up shuts it: the close-up's banner is no longer the one up.
+			Assert.Contains("close-up itembox_flashlight\n", run.Do("tap LockerDoor0", UI + "ItemGet itembox_flashlight", "look"));
+			Assert.DoesNotContain("LockerUp", run.Look);
 			Assert.Contains("items itembox_flashlight - - - -\n", run.Look);
-			Assert.Contains("items itembox_flashlight* -", run.Do(UI + "GimmicItemUnDisp", UI + "UseItem ItemBox0", "look"));
+			run.Do(UI + "GimmicItemUnDisp", UI + "MenuDisp", UI + "MenuUnDisp");
+			Assert.Equal("[Ad] BannerHide 下方图标\r", GameRun.Log.FindLast(l => l.StartsWith("[Ad] BannerHide")));
+			Assert.Contains("items itembox_flashlight* -", run.Do(UI + "UseItem ItemBox0", "look"));
 			Assert.Contains("close-up itembox_flashlight", run.Do(UI + "UseItem ItemBox0", "look"));
 			Assert.Contains("LightOn", run.Do("tap Light", "look"));
 			Assert.Contains("items itembox_flashlight -", run.Do(UI + "UseItem ItemBox0", "look"));
