@@ -23,8 +23,12 @@ public class ScreenShot
 			// Waiting for the end of the frame lets the capture include everything rendered this
 			// frame.
 			yield return new WaitForEndOfFrame();
+			File.Delete(FilePath);
 			Application.CaptureScreenshot(FileName);
 			Debug.Log("ScreenshotPath---->"+ FilePath);
+			// CaptureScreenshot writes the file later, so the callback waits until it is there.
+			while(!File.Exists(FilePath))
+				yield return null;
 			if(action != null)
 				action();
 		}
@@ -48,6 +52,7 @@ public class ScreenShot
 		// ------ スクリーンキャプチャ ---------------
 		yield return new WaitForEndOfFrame();
 		byte[] bytes = shot.EncodeToPNG();
+		UnityEngine.Object.Destroy(shot);
 
 		using (var file = new FileStream(FilePath, FileMode.Create)) 
 		{

@@ -208,14 +208,16 @@ namespace Tests {
 		}
 
 		[Fact]
-		public void CaptureWritesTheScreenAtTheEndOfTheFrameAndAMissingFileThrows() {
+		public void CaptureCallsBackOnceTheNewScreenIsWrittenAndAMissingFileThrows() {
 			Host host = HostScene();
 			string path = Path.Combine(Engine.DataPath, ScreenShot.FileName);
-			bool called = false;
-			host.StartCoroutine(ScreenShot.ICaptureScreenshot(() => called = true));
-			Assert.False(called || File.Exists(path));
+			File.WriteAllText(path, "old");	// an earlier capture's file
+			bool? written = null;
+			host.StartCoroutine(ScreenShot.ICaptureScreenshot(() => written = File.ReadAllBytes(path)[0] == 0x89));
+			Assert.Null(written);
 			Engine.Frame();
-			Assert.True(called && File.Exists(path));
+			Engine.Frame();
+			Assert.True(written);	// a PNG, not the old file
 
 			Assert.Throws<FileNotFoundException>(() => ScreenShot.LoadScreenShot(Path.Combine(Engine.DataPath, "none.png")));
 		}

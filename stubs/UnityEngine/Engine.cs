@@ -18,6 +18,7 @@ namespace UnityEngine {
 
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<(Object obj, double at)> destroys = new List<(Object, double)>();
+		internal static Action EndOfFrame;
 		internal static bool building;
 		internal static double now, levelStart;
 		internal static int frame;
@@ -31,6 +32,7 @@ namespace UnityEngine {
 			objects.Clear();
 			coroutines.Clear();
 			destroys.Clear();
+			EndOfFrame = null;
 			now = levelStart = 0;
 			frame = 0;
 			level = "";
@@ -77,6 +79,9 @@ namespace UnityEngine {
 				if (!r.done && r.stepped < frame && Ready(r)) Step(r);
 			foreach (var r in coroutines.ToArray())
 				if (!r.done && r.wait is WaitForEndOfFrame) Step(r);
+			Action end = EndOfFrame;
+			EndOfFrame = null;
+			end?.Invoke();
 			foreach (var d in destroys.Where(d => d.at <= now + 1e-6).ToList()) {
 				destroys.Remove(d);
 				DestroyNow(d.obj);
@@ -226,10 +231,12 @@ namespace UnityEngine {
 		public static void LoadLevel(string name) => Engine.pendingLevel = name;
 		// There is no browser: the URL is logged.
 		public static void OpenURL(string url) => Debug.Log("[OpenURL] " + url);
-		// No renderer: a blank PNG of the screen's size.
+		// No renderer: a blank PNG of the screen's size, written at the end of the frame as Unity does, not by this call.
 		public static void CaptureScreenshot(string filename) {
-			Directory.CreateDirectory(Engine.DataPath);
-			File.WriteAllBytes(Path.Combine(Engine.DataPath, filename), new Texture2D(Screen.width, Screen.height).EncodeToPNG());
+			Engine.EndOfFrame += () => {
+				Directory.CreateDirectory(Engine.DataPath);
+				File.WriteAllBytes(Path.Combine(Engine.DataPath, filename), new Texture2D(Screen.width, Screen.height).EncodeToPNG());
+			};
 		}
 	}
 }
