@@ -126,7 +126,7 @@ public class AppliDataTransmission : Singleton<AppliDataTransmission> {
         Debug.Log("DataTransmission::Transmission");
 		using(WWW www = new WWW(data_url)) {
 			yield return www;
-			if (www.isDone) {
+			if (string.IsNullOrEmpty(www.error)) {
 				// 送信成功
 				Debug.Log("成功 : " + www.text);
 			} else {

@@ -87,6 +87,8 @@ public class Ghost : MonoBehaviour {
 		if(!ScreenFlg){
 			AudioController.Play("按键\r");
 			ScreenFlg = true;
+			// The opening fade-out may still run; it would fight this fade and then hide it.
+			StopAllCoroutines();
 			StartCoroutine(FeadIn(SeceneName));
 		}
 	}

@@ -126,12 +126,16 @@ public class Result : MonoBehaviour {
 		form.AddField ("com",1);
 		// The server gets com=1 and the saved score, and its response body becomes the tweet text.
 		form.AddField ("point", PlayerPrefs.GetInt("MyScore"));
-		WWW www = new WWW(getMessageUrl,form);
-		yield return www;
+		using(WWW www = new WWW(getMessageUrl,form)) {
+			yield return www;
+			// Without the server's text there is nothing to tweet.
+			if(!string.IsNullOrEmpty(www.error))
+				yield break;
 
-		string format = "https://twitter.com/intent/tweet?&text={0}";
-		string url = string.Format(format, WWW.EscapeURL (www.text));
-		Application.OpenURL(url);
+			string format = "https://twitter.com/intent/tweet?&text={0}";
+			string url = string.Format(format, WWW.EscapeURL (www.text));
+			Application.OpenURL(url);
+		}
 	}
 	//LINE
 	public void BtnLinePush (){

@@ -245,8 +245,8 @@ namespace UIQuestionnaire {
 									string question = linedata[1];
 									System.Collections.Generic.List<string> answers = new System.Collections.Generic.List<string>();
 									// Every tag except the input tag needs a third field. Without
-									// it, this line throws, the catch logs the error, and no pages
-									// are built.
+									// it, this line throws, the catch logs the error and clears
+									// IsCreate, and no pages are built.
 									if(linetag != "输入\r\r\r\r") {
 										// Comma-separated answers. A trailing comma was already
 										// trimmed, so "a,b,c," gives three answers.
@@ -269,6 +269,7 @@ namespace UIQuestionnaire {
 					}
 				} catch(System.Exception e) {
 					Debug.LogException(e);
+					IsCreate = false;
 				}
 			}
 		}

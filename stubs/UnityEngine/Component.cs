@@ -36,6 +36,7 @@ namespace UnityEngine {
 		}
 		// Only stops that very enumerator: a new call of the method is another one and stops nothing.
 		public void StopCoroutine(IEnumerator routine) => Engine.StopCoroutines(r => ReferenceEquals(r.owner, this) && r.routine == routine);
+		public void StopAllCoroutines() => Engine.StopCoroutines(r => ReferenceEquals(r.owner, this));
 	}
 
 	// No rotation or scale math: position is the parent's position plus localPosition.
