@@ -87,9 +87,8 @@ public class AppliQuestionnaire : QuestionnaireBase
 			try
 			{
 			}
-			catch (Exception ex)
+			catch (Exception e)
 			{
-				Exception e = ex;
 				Debug.LogWarning("错误 : \r" + e.Message);
 			}
 		}

@@ -173,9 +173,7 @@ public class ApppMovie : MonoBehaviour
         string consumerLinkageUserId = string.Empty;
         results.TryGetValue("USERID", out consumerLinkageUserId);
         
-        string sText = "报酬是\r" + rewardAmount + "\r\n" + "报酬单位是" + rewardUnit + "\r\n" + "用户名是\r" + consumerLinkageUserId;
-
-        resultText = sText;
+        resultText = "报酬是\r" + rewardAmount + "\r\n" + "报酬单位是" + rewardUnit + "\r\n" + "用户名是\r" + consumerLinkageUserId;
         isDownloadDone = false;
     }
 

@@ -789,9 +789,7 @@ public class GM_St10 : GM_Base
     //ライターとり
     void ItemGet0()
     {
-        bool ItemFull = ItemGetFlg();
-
-        if (ItemFull)
+        if (ItemGetFlg())
         {
             Item[0].SetActive(false);
             toolT.ItemGet("itembox_key");
@@ -809,9 +807,7 @@ public class GM_St10 : GM_Base
     //はさみとり
     void ItemGet1()
     {
-        bool ItemFull = ItemGetFlg();
-
-        if (ItemFull)
+        if (ItemGetFlg())
         {
             Item[1].SetActive(false);
             toolT.ItemGet("itembox_scissors_up");
@@ -826,9 +822,7 @@ public class GM_St10 : GM_Base
     //手紙とり
     void ItemGet2()
     {
-        bool ItemFull = ItemGetFlg();
-
-        if (ItemFull)
+        if (ItemGetFlg())
         {
             Item[2].SetActive(false);
             toolT.ItemGet("itembox_letter_up1");
@@ -843,9 +837,7 @@ public class GM_St10 : GM_Base
     //筆証書とり
     void ItemGet3()
     {
-        bool ItemFull = ItemGetFlg();
-
-        if (ItemFull)
+        if (ItemGetFlg())
         {
             Item[3].SetActive(false);
             toolT.ItemGet("itembox_file_close");
@@ -860,9 +852,7 @@ public class GM_St10 : GM_Base
     //薬とり
     void ItemGet4()
     {
-        bool ItemFull = ItemGetFlg();
-
-        if (ItemFull)
+        if (ItemGetFlg())
         {
             Item[4].SetActive(false);
             toolT.ItemGet("itembox_medicine");
@@ -877,9 +867,7 @@ public class GM_St10 : GM_Base
     //絵具とり
     void ItemGet5()
     {
-        bool ItemFull = ItemGetFlg();
-
-        if (ItemFull)
+        if (ItemGetFlg())
         {
             Item[5].SetActive(false);
             toolT.ItemGet("itembox_palette_up");
@@ -893,9 +881,7 @@ public class GM_St10 : GM_Base
 
     void PaintGet()
     {
-        bool ItemFull = ItemGetFlg();
-
-        if (ItemFull)
+        if (ItemGetFlg())
         {
             Paint[0].SetActive(false);
             Paint[1].SetActive(true);

@@ -375,8 +375,7 @@ public class GM_St6 : GM_Base {
 	/// free. Otherwise it shows dialogue 129 and the item stays in the scene.
 	/// </summary>
 	void ItemGet0(){
-		var ret = ItemGetFlg();
-		if (ret) {
+		if (ItemGetFlg()) {
 
 			Item[0].SetActive(false);
 
@@ -389,8 +388,7 @@ public class GM_St6 : GM_Base {
 		}
 	}
 	void ItemGet1(){
-		var ret = ItemGetFlg();
-		if (ret) {
+		if (ItemGetFlg()) {
 
 			Item[1].SetActive(false);
 
@@ -403,8 +401,7 @@ public class GM_St6 : GM_Base {
 		}
 	}
 	void ItemGet2(){
-		var ret = ItemGetFlg();
-		if (ret) {
+		if (ItemGetFlg()) {
 
 			Item[2].SetActive(false);
 			
@@ -417,8 +414,7 @@ public class GM_St6 : GM_Base {
 		}
 	}
 	void ItemGet3(){
-		var ret = ItemGetFlg();
-		if (ret) {
+		if (ItemGetFlg()) {
 
 			Item[3].SetActive(false);
 			
@@ -431,8 +427,7 @@ public class GM_St6 : GM_Base {
 		}
 	}
 	void ItemGet4(){
-		var ret = ItemGetFlg();
-		if (ret) {
+		if (ItemGetFlg()) {
 
 			Item[4].SetActive(false);
 			

@@ -110,8 +110,7 @@ public class InputEventTrigger : MonoBehaviour
         // Objects without a GimmicEventBase are ignored.
         if (other.gameObject.GetComponent<GimmicEventBase>())
         {
-            GimmicEventBase gt = other.gameObject.GetComponent<GimmicEventBase>();
-            gt.ButtonDown();
+            other.gameObject.GetComponent<GimmicEventBase>().ButtonDown();
         }
     }
     void ButtonUp(Transform other)

@@ -224,8 +224,7 @@ public class NGUIManager : Singleton<NGUIManager>
     {
         // The last character of the box name is read as the slot index, so "box3" gives 3; a name
         // ending in a non-digit throws FormatException.
-        int i = int.Parse(ItemBoxName.Substring(ItemBoxName.Length-1));
-        toolT.UseItem(i);
+        toolT.UseItem(int.Parse(ItemBoxName.Substring(ItemBoxName.Length-1)));
     }
     //ヒント表示
     public void HintDisp()

@@ -286,9 +286,7 @@ namespace UIQuestionnaire {
 		LineData GetLineData(string tag) {
 			// The tag must be present, because FindIndex returns -1 and the indexer then throws.
 			int index = textdata.FindIndex(a=>{return a.Tag == tag;});
-			LineData line_data = textdata[index];
-
-			return line_data;
+			return textdata[index];
 		}
 		
 		/// <summary>
