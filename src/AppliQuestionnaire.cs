@@ -24,9 +24,9 @@ public class AppliQuestionnaire : QuestionnaireBase
 
 	public void OnTransmission()
 	{
-		string text = base.DataCreate();
-		Debug.Log("Data--->" + text);
-		base.StartCoroutine("ITransmission", text);
+		string data = base.DataCreate();
+		Debug.Log("Data--->" + data);
+		base.StartCoroutine("ITransmission", data);
 	}
 
 	public void OnClose()

@@ -776,15 +776,15 @@ public class GM_St10 : GM_Base
     //アイテムが手に入るかどうか
     bool ItemGetFlg()
     {
-        bool ItemFull = false;
+        bool EmptySlot = false;
         for (int j = 0; j < toolT.SpriteName.Length; j++)
         {
             if (toolT.SpriteName[j] == string.Empty)
             {
-                ItemFull = true;//取れる
+                EmptySlot = true;//取れる
             }
         }
-        return ItemFull;
+        return EmptySlot;
     }
     //ライターとり
     void ItemGet0()

@@ -436,11 +436,11 @@ public class GM_St5 : GM_Base {
 		while(diff <= interval) {
 			diff = Time.timeSinceLevelLoad - starttime;
 			float alpha = Mathf.Lerp (0.6f, 0.0f, diff/interval);
-			float alpha1 = Mathf.Lerp (5.0f, 0.0f, diff/interval);
+			float intensity = Mathf.Lerp (5.0f, 0.0f, diff/interval);
 			CareRoomGhost.material.color = new Color(1,1,1,alpha);
 			Hand [0].material.color = new Color(1,1,1,alpha);
 			Hand [1].material.color = new Color(1,1,1,alpha);
-			spot_light.intensity = alpha1;
+			spot_light.intensity = intensity;
 
 			yield return null;
 		}

@@ -361,13 +361,13 @@ public class GM_St6 : GM_Base {
 	/// more item. The result is the same whether one slot or several are empty.
 	/// </summary>
 	bool ItemGetFlg() {
-		var no = false;
+		var empty_slot = false;
 		for (int i = 0; i < toolT.SpriteName.Length; i++) {
 			if (toolT.SpriteName[i] == string.Empty) {
-				no = true;
+				empty_slot = true;
 			}
 		}
-		return no;
+		return empty_slot;
 	}
 	
 	/// <summary>

@@ -468,14 +468,14 @@ public class GM_St7 : GM_Base {
 	public void SolveCheck() {
 		AudioController.Play("按键\r");
 		bool clearjadge = false;
-		int num=0;
+		int answerno=0;
 
 		// No break, so on duplicate entries the last matching index wins; a match at index 0-3
 		// shows text 168, index 4-7 shows 169.
 		for( int i = 0; i < AnswerString.Length ; i++) {
 			if(AnswerString[i] == SolveString) {
 				clearjadge = true;
-				num = i;
+				answerno = i;
 			}
 		}
 		if(clearjadge) { 
@@ -483,7 +483,7 @@ public class GM_St7 : GM_Base {
 			Hint.collider2D.enabled = false;
 			// The 0-3 versus 4-7 split of AnswerString decides which reply follows; both replies
 			// lead on to 170 through TextUnDisp.
-			if(num<=3) {
+			if(answerno<=3) {
 				NGUIManager.Instance.TextDisp(168,"10","11","Right"); 
 			}else{
 				NGUIManager.Instance.TextDisp(169,"10","11","Right"); 

@@ -17,13 +17,13 @@ public class MyStageSelect : MonoBehaviour {
         Stage = gameObject.GetComponent<UI2DSprite>();
 
         //ステージ数を取得
-        int Key = PlayerPrefs.GetInt("ClearStageNo",0);
+        int ClearStageNo = PlayerPrefs.GetInt("ClearStageNo",0);
 
         //もしステージ数が0の時は何もしない
-        if (Key == 0)
+        if (ClearStageNo == 0)
             return;
         //ステージクリアしてれば選択状態にする
-        if (Key + 1 >= StageNo) {
+        if (ClearStageNo + 1 >= StageNo) {
             //ステージボタン用コライダーをオンにする
             Stage.collider2D.enabled = true;
             //色を変えてステージボタンを選択状態に変える
