@@ -25,7 +25,7 @@ public class ActPackage : MonoBehaviour
     {
         // True only for the exact string "adon"; any other stored value, including the default,
         // returns false.
-        return !(this.adenable != "adon");
+        return this.adenable == "adon";
     }
     public void Display()
     {

@@ -42,9 +42,9 @@ public class GM_St2 : GM_Base
 		base.Start();
 		// Tap handlers are attached here and not in Awake, so base.Start has already set up
 		// stage_group.
-		stage_group.GetGimmicEvent("Item0").DownEvent = new System.Action(ItemGet0);
-		stage_group.GetGimmicEvent("Item1").DownEvent = new System.Action(ItemGet1);
-		stage_group.GetGimmicEvent("Ghost").DownEvent = new System.Action(GhostTap);
+		stage_group.GetGimmicEvent("Item0").DownEvent = ItemGet0;
+		stage_group.GetGimmicEvent("Item1").DownEvent = ItemGet1;
+		stage_group.GetGimmicEvent("Ghost").DownEvent = GhostTap;
 		Ghost.SetActive(false);
 		// The flashlight cannot be tapped until it has been shown from the item box (see
 		// GimmicItemDisp).

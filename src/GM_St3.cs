@@ -44,8 +44,8 @@ public class GM_St3 : GM_Base
 	public override void Start ()
 	{
 		base.Start();
-		stage_group.GetGimmicEvent("Item0").DownEvent = new System.Action(ItemGet0);
-		stage_group.GetGimmicEvent("Ghost").DownEvent = new System.Action(GhostTap);
+		stage_group.GetGimmicEvent("Item0").DownEvent = ItemGet0;
+		stage_group.GetGimmicEvent("Ghost").DownEvent = GhostTap;
 		toolT.FirstItemGet("itembox_flashlight");
 	}
 	//カットインのアニメーションが終わったら呼ばれる

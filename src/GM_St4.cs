@@ -38,11 +38,11 @@ public class GM_St4 : GM_Base
 	public override void Start ()
 	{
 		base.Start();
-		stage_group.GetGimmicEvent("Item0").DownEvent = new System.Action(ItemGet0);
-		stage_group.GetGimmicEvent("Item1").DownEvent = new System.Action(ItemGet1);
-		stage_group.GetGimmicEvent("Mark").DownEvent = new System.Action(MarkUp);
-		gimmic_item_group.GetGimmicEvent("CardRed").DownEvent = new System.Action(CardTap0);
-		gimmic_item_group.GetGimmicEvent("CardBlue").DownEvent = new System.Action(CardTap1);
+		stage_group.GetGimmicEvent("Item0").DownEvent = ItemGet0;
+		stage_group.GetGimmicEvent("Item1").DownEvent = ItemGet1;
+		stage_group.GetGimmicEvent("Mark").DownEvent = MarkUp;
+		gimmic_item_group.GetGimmicEvent("CardRed").DownEvent = CardTap0;
+		gimmic_item_group.GetGimmicEvent("CardBlue").DownEvent = CardTap1;
 		// Sets the starting view and hides the go buttons that this stage does not use.
 		toolB.StageState = 2;
 		toolB.StageMove(0);

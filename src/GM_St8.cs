@@ -596,7 +596,7 @@ public class GM_St8 : GM_Base {
 			}
 			CanvasClean.collider2D.enabled=true;
 			CanvasObj[1].SetActive(false);
-			((SpriteRenderer)CanvasObj[2]).enabled=true;
+			CanvasObj[2].enabled=true;
 
 			NGUIManager.Instance.TextDisp(221, 1, "1");
 		}else{

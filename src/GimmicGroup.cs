@@ -115,8 +115,7 @@ public class GimmicGroup : MonoBehaviour
         }
     }
     /// <summary>
-    /// Returns the first event whose name matches in ObjGroup order, or null when none does; the
-    /// cast assumes every listed event is a GimmicEventBase.
+    /// Returns the first event whose name matches in ObjGroup order, or null when none does.
     /// </summary>
     public GimmicEventBase GetGimmicEvent(string name)
     {
@@ -124,7 +123,7 @@ public class GimmicGroup : MonoBehaviour
         {
             for (int j = 0; j < obj_group[i].eventlist.Count; j++)
             {
-                if (obj_group[i].eventlist[j].name == name) return (GimmicEventBase)obj_group[i].eventlist[j];
+                if (obj_group[i].eventlist[j].name == name) return obj_group[i].eventlist[j];
             }
         }
         return null;

@@ -98,7 +98,7 @@ public class GimmicItemGroup : MonoBehaviour
         {
             for (int j = 0; j < obj_group[i].eventlist.Count; j++)
             {
-                if (obj_group[i].eventlist[j].name == name) return (GimmicEventBase)obj_group[i].eventlist[j];
+                if (obj_group[i].eventlist[j].name == name) return obj_group[i].eventlist[j];
             }
         }
         return null;

@@ -47,7 +47,7 @@ public class ScreenShot
 
 		// Scales to 500 pixels high, keeping the aspect ratio: 1920x1080 gives 888x500, with the
 		// width truncated.
-		TextureScale.Bilinear(shot, (int)(500f/(float)Screen.height*(float)Screen.width),500);
+		TextureScale.Bilinear(shot, (int)(500f/Screen.height*Screen.width),500);
 		shot.Apply();
 		// ------ スクリーンキャプチャ ---------------
 		yield return new WaitForEndOfFrame();
@@ -78,10 +78,10 @@ public class ScreenShot
 	}
 
 		public static Texture LoadScreenShot(){
-			return _ReadTexture(FilePath, (int)(580f/(float)Screen.height*(float)Screen.width),580);
+			return _ReadTexture(FilePath, (int)(580f/Screen.height*Screen.width),580);
 		}
 		public static Texture LoadScreenShot(string path){
-			return _ReadTexture(path, (int)(580f/(float)Screen.height*(float)Screen.width),580);
+			return _ReadTexture(path, (int)(580f/Screen.height*Screen.width),580);
 		}
 
 	public static Texture LoadScreenShot( int width,int height)

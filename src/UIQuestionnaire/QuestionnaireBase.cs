@@ -90,12 +90,12 @@ namespace UIQuestionnaire {
 			// Caches the Next button's parent and toggles it, so everything under that parent
 			// appears or disappears together.
 			set {
-				if(buttonobj == default(GameObject))
+				if(buttonobj == null)
 					buttonobj = buttons[1].transform.parent.gameObject;
 				buttonobj.SetActive(value);
 			}
 			get { 
-				if(buttonobj == default(GameObject))
+				if(buttonobj == null)
 					buttonobj = buttons[1].transform.parent.gameObject;
 				return buttonobj.activeSelf; 
 			}
@@ -325,7 +325,7 @@ namespace UIQuestionnaire {
 			if(page_list.Count == 0) {
 	 			foreach(Transform tf in parent.Cast<Transform>().OrderBy(t=>t.name)) {
 				    QuestionnairePage page = tf.GetComponent<QuestionnairePage>();
-				    if(page != default(QuestionnairePage)) {
+				    if(page != null) {
 					    page.IsActive = false;
 					    page_list.Add(page);
 				    }
