@@ -317,7 +317,7 @@ public class GM_St9 : GM_Base
         yield return new WaitForSeconds(0.25f);
         toolB.BottomBtn.SetActive(false);
         yield return new WaitForSeconds(0.2f);
-        Singleton<NGUIManager>.Instance.TextDisp(267, 0, 2);
+        Singleton<NGUIManager>.Instance.TextDisp(267, (int)TALK_ENUM.TALK_MainProto, 2);
         toolT.UseItemBox[0].collider2D.enabled = false;
     }
 

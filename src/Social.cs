@@ -121,8 +121,8 @@ public class Social : MonoBehaviour
 
 	void FaceBook()
 	{
-		if(!string.IsNullOrEmpty(string.Empty))
-			Application.OpenURL(string.Empty);
+		if(!string.IsNullOrEmpty(URL.FaceBook))
+			Application.OpenURL(URL.FaceBook);
 	}
 
 	/// <summary>
