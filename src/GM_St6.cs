@@ -275,8 +275,7 @@ public class GM_St6 : GM_Base {
 	IEnumerator CareRoomGhostDisp() {
 		toolB.BottomBtn.SetActive(false);
 		// diff starts at 0, so the loop always runs at least once. Alpha rises from 0 to 0.6 over
-		// 0.5 s; at 0.25 s it is 0.3. Alpha may go slightly past 0.6 on the last frame, because
-		// Lerp clamps t only at 1.
+		// 0.5 s; at 0.25 s it is 0.3. Lerp clamps t at 1, so on the last frame alpha is exactly 0.6.
 		var starttime = Time.timeSinceLevelLoad;
 		var diff = Time.timeSinceLevelLoad - starttime;
 		var interval = .5f;
