@@ -16,7 +16,7 @@ public class ActPackage : MonoBehaviour
         this.installed = PlayerPrefs.GetString("actadPackage");
         // An unset "adEnable" reads as "adoff", so the panel stays hidden until "adon" is stored.
         this.adenable = PlayerPrefs.GetString("adEnable", "adoff");
-        this.ic = base.gameObject.AddComponent<InstallCheckPlugin>();
+        this.ic = gameObject.AddComponent<InstallCheckPlugin>();
     }
     private void Start()
     {

@@ -9,29 +9,29 @@ public class AppliQuestionnaire : QuestionnaireBase
 {
 	public void OnAnswer()
 	{
-		base.AnswerButton();
+		AnswerButton();
 	}
 
 	public void OnNoAnswer()
 	{
-		base.NoAnswerButton();
+		NoAnswerButton();
 	}
 
 	public void OnLaterAnswer()
 	{
-		base.LaterAnswerButton();
+		LaterAnswerButton();
 	}
 
 	public void OnTransmission()
 	{
-		string data = base.DataCreate();
+		string data = DataCreate();
 		Debug.Log("Data--->" + data);
-		base.StartCoroutine("ITransmission", data);
+		StartCoroutine("ITransmission", data);
 	}
 
 	public void OnClose()
 	{
-		base.LaterAnswerButton();
+		LaterAnswerButton();
 	}
 
     private IEnumerator ITransmission(string data)
@@ -39,18 +39,9 @@ public class AppliQuestionnaire : QuestionnaireBase
 		yield return null;
 		Debug.Log("Data--->" + data);
 		// Expects "sexflags&ageflags", each a comma list of "0" or "1".
-		string[] _data = data.Split(new char[]
-		{
-			'&'
-		});
-		string[] _sex = _data[0].Split(new char[]
-		{
-			','
-		});
-		string[] _age = _data[1].Split(new char[]
-		{
-			','
-		});
+		string[] _data = data.Split('&');
+		string[] _sex = _data[0].Split(',');
+		string[] _age = _data[1].Split(',');
 		// A value of 0 means no option was marked. When several are "1", the last one wins, so
 		// "0,1&1,0" gives sex 2 and age 1.
 		int sex = 0;
@@ -76,11 +67,7 @@ public class AppliQuestionnaire : QuestionnaireBase
 		form.AddField("os", 1);
 		form.AddField("sex", sex);
 		form.AddField("age", age);
-		string url = PublicMethod.StringBuild(new object[]
-		{
-			"http://game-server.example/schoolhorror/",
-			"clear_update.php"
-		});
+		string url = PublicMethod.StringBuild("http://game-server.example/schoolhorror/", "clear_update.php");
 		using (WWW www = new WWW(url, form))
 		{
 			yield return www;
@@ -93,6 +80,6 @@ public class AppliQuestionnaire : QuestionnaireBase
 			}
 		}
 		// Runs after the request finishes, whatever its result.
-		base.TransmissionEnd();
+		TransmissionEnd();
     }
 }

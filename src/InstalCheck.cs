@@ -8,7 +8,7 @@ public class InstalCheck : MonoBehaviour
 	private void Awake()
 	{
 		// Created in Awake so the web view exists before Start and Error use it.
-		this.w = base.gameObject.AddComponent<WebViewObject>();
+		this.w = gameObject.AddComponent<WebViewObject>();
 		this.w.Init(delegate(string msg)
 		{
 			Debug.Log(string.Format("CallFromJS[{0}]", msg));

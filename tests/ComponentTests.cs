@@ -11,11 +11,11 @@ using Xunit;
 namespace Tests {
 	// Components no scene of the game calls: movie cards, sharing, screenshots, video ad, app data counts, ad settings.
 	// Each is built as a scene would hold it and called as a button or another script would call it.
-	public class ComponentJobsTests : IDisposable {
+	public class ComponentTests : IDisposable {
 		const string CountUrl = "http://game-server.example/schoolhorror/count.php", Share = "http://share-server.example/schoolhorror/";
 		readonly string serverData;
 
-		public ComponentJobsTests() {
+		public ComponentTests() {
 			LocalServer.Start();
 			serverData = LocalServer.DataFolder;
 		}
@@ -29,8 +29,8 @@ namespace Tests {
 
 		// Builds the objects as a scene in a fresh run and lets it start (a second of game time).
 		static void Scene(Action build) {
-			Engine.RegisterScene("component-jobs", build);
-			new GameRun("component-jobs");
+			Engine.RegisterScene("components", build);
+			new GameRun("components");
 			Engine.Run(1);
 		}
 
